@@ -1,0 +1,38 @@
+using JALBETIA.HardwareLayer;
+using JALBETIA.ManagerLayer.Models.EventGroups.EventGroupModel;
+
+namespace JALBETIA.HardwareLayer.Bulk.Compile {
+    /// <summary>
+    /// Pairs one Vent with the ushort list positions assigned to it during compilation; every index
+    /// starts at zero until the compiler writes it.
+    /// </summary>
+    public class MetaVentGroup {
+        public ushort mActionListCloseIDMIndex;
+        public ushort mActionListCloseIndex;
+        public ushort mActionListCloseKNXIndex;
+        public ushort mActionListKNXSetValueIndex;
+        public ushort mActionListOpenIDMIndex;
+        public ushort mActionListOpenIndex;
+        public ushort mActionListOpenKNXIndex;
+        public ushort mActionListPrioIndex;
+        public ushort mActionListSetValueIndex;
+        public ushort mActionListStopIndex;
+        public ushort mEvaluationIDMIndex;
+        public ushort mEvaluationIndex;
+        public ushort mEvaluationKNXIndex;
+        public Vent mGroup;
+
+        /// <summary>
+        /// The Vent is kept as given; a null argument is stored unchecked.
+        /// </summary>
+        public MetaVentGroup(Vent newGroup) {
+            mGroup=newGroup;
+        }
+
+        public Vent Models {
+            get {
+                return mGroup;
+            }
+        }
+    }
+}

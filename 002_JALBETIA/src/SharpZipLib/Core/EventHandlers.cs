@@ -1,0 +1,33 @@
+namespace SharpZipLib.Core
+{
+    /// <summary>
+    /// Delegate invoked during processing of files or directories
+    /// </summary>
+    /// <seealso cref="FileSystemScanner"/>
+    public delegate void ProcessDirectoryHandler(object sender, DirectoryEventArgs e);
+
+    /// <summary>
+    /// Delegate invoked during processing of a file
+    /// </summary>
+    public delegate void ProcessFileHandler(object sender, ScanEventArgs e);
+
+    /// <summary>
+    /// Delegate invoked during processing of a file to report progress.
+    /// </summary>
+    public delegate void ProgressHandler(object sender, ProgressEventArgs e);
+
+    /// <summary>
+    /// Delegate invoked when a file has been completely processed during an operation.
+    /// </summary>
+    public delegate void CompletedFileHandler(object sender, ScanEventArgs e);
+
+    /// <summary>
+    /// Delegate invoked when a directory failure is detected.
+    /// </summary>
+    public delegate void DirectoryFailureHandler(object sender, ScanFailureEventArgs e);
+
+    /// <summary>
+    /// Delegate invoked when a file failure is detected.
+    /// </summary>
+    public delegate void FileFailureHandler(object sender, ScanFailureEventArgs e);
+}
