@@ -1,6 +1,5 @@
 using JALBETIA.HardwareLayer;
 using JALBETIA.ManagerLayer;
-using JALBETIA.ManagerLayer.Language;
 using JALBETIA.ManagerLayer.Models.Modules;
 using JALBETIA.PresentationLayer.CustomUiElements;
 using JALBETIA.PresentationLayer.Gui;

@@ -1,7 +1,5 @@
 using JALBETIA.ManagerLayer;
-using JALBETIA.Models;
 using JALBETIA.PresentationLayer.CustomUiElements;
-using ProductRegistration.regWebservice;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

@@ -5,7 +5,7 @@ using JALBETIA.ManagerLayer.Controllers.EventGroups;
 using JALBETIA.ManagerLayer.Controllers.Modules;
 using JALBETIA.ManagerLayer.Models.EventGroups;
 using JALBETIA.ManagerLayer.Models.Modules;
-using JALBETIA.ManagerLayer.Models.Modules.ConfigItems;
+using static JALBETIA.ManagerLayer.Models.Modules.ConfigItems;
 using JALBETIALIB.Konfig;
 
 namespace JALBETIA.HardwareLayer

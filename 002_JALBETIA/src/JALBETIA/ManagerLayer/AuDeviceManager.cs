@@ -5,7 +5,7 @@ using System.Threading;
 using JALBETIA.HardwareLayer;
 using JALBETIA.HardwareLayer.Bulk;
 using JALBETIA.ManagerLayer.Models.Modules;
-using JALBETIA.ManagerLayer.Models.Modules.ConfigItems;
+using static JALBETIA.ManagerLayer.Models.Modules.ConfigItems;
 using JALBETIA.Resources.Languages;
 
 namespace JALBETIA.ManagerLayer

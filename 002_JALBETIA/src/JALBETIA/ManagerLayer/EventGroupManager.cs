@@ -6,7 +6,7 @@ using JALBETIA.ManagerLayer.Models;
 using JALBETIA.ManagerLayer.Models.Actors;
 using JALBETIA.ManagerLayer.Models.EventGroups;
 using JALBETIA.ManagerLayer.Models.Modules;
-using JALBETIA.ManagerLayer.Models.Modules.ConfigItems;
+using static JALBETIA.ManagerLayer.Models.Modules.ConfigItems;
 using JALBETIA.ManagerLayer.Models.Sensors;
 using JALBETIA.PresentationLayer;
 using JALBETIA.Resources.Languages;

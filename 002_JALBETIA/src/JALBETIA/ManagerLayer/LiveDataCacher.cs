@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using JALBETIA.ManagerLayer.Models.Modules;
-using JALBETIA.ManagerLayer.Models.Modules.ConfigItems;
+using static JALBETIA.ManagerLayer.Models.Modules.ConfigItems;
 
 namespace JALBETIA.ManagerLayer
 {

@@ -16,9 +16,8 @@ using JALBETIA.ManagerLayer;
 using JALBETIA.ManagerLayer.Controllers.EventGroups;
 using JALBETIA.ManagerLayer.Models.EventGroups;
 using JALBETIA.ManagerLayer.Models.Modules;
-using JALBETIA.ManagerLayer.Models.Modules.ConfigItems;
+using static JALBETIA.ManagerLayer.Models.Modules.ConfigItems;
 using JALBETIA.Resources.Languages;
-using CONTROLUNILIB.USB;
 using JALBETIAFirmware;
 using EventList = JALBETIA.HardwareLayer.Bulk.Models.EventList;
 

@@ -1,14 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using JALBETIA.HardwareLayer.Bulk.Decompile.SHEV;
+using static JALBETIA.HardwareLayer.Bulk.Decompile.SHEV;
 using JALBETIA.HardwareLayer.Bulk.Models;
 using JALBETIA.ManagerLayer;
 using JALBETIA.ManagerLayer.Controllers.EventGroups;
 using JALBETIA.ManagerLayer.Models.Actors;
 using JALBETIA.ManagerLayer.Models.EventGroups;
 using JALBETIA.ManagerLayer.Models.Modules;
-using JALBETIALIB.Module;
 using JALBETIALIB.Konfig;
 using JALBETIA.HardwareLayer.Bulk.Compile;
 using static JALBETIA.HardwareLayer.Bulk.Compile.MetaVentGroup;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using JALBETIA.ManagerLayer.Controllers.Modules;
-using JALBETIA.ManagerLayer.Models.Modules.StandardModuleModel;
+using static JALBETIA.ManagerLayer.Models.Modules.StandardModuleModel;
 using JALBETIA.PresentationLayer.CustomUiElements;
 using JALBETIA.Resources.Languages;
 

@@ -16,7 +16,6 @@ using Microsoft.Win32;
 using System.Net.Cache;
 using JALBETIA.Updates;
 using JALBETIA.Resources.Languages;
-using JALBETIA.Main;
 
 namespace JALBETIA.PresentationLayer.Gui
 {

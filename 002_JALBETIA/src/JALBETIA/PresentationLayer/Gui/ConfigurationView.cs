@@ -1,8 +1,6 @@
 using JALBETIA.ManagerLayer;
 using JALBETIA.ManagerLayer.Controllers.EventGroups;
 using JALBETIA.ManagerLayer.Models.Modules;
-using JALBETIA.Modules;
-using JALBETIA.PresentationLayer.Controllers.EventGroups;
 using JALBETIA.PresentationLayer.CustomUiElements;
 using JALBETIA.PresentationLayer.Dialogs;
 using JALBETIA.PresentationLayer.Views.Modules;

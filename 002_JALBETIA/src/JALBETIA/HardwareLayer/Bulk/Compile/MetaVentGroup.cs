@@ -1,5 +1,5 @@
 using JALBETIA.HardwareLayer;
-using JALBETIA.ManagerLayer.Models.EventGroups.EventGroupModel;
+using static JALBETIA.ManagerLayer.Models.EventGroups.EventGroupModel;
 
 namespace JALBETIA.HardwareLayer.Bulk.Compile {
     /// <summary>

@@ -1,7 +1,7 @@
 using JALBETIA.HardwareLayer.Bulk.Models;
 using JALBETIA.ManagerLayer;
 using JALBETIA.ManagerLayer.Models.Modules;
-using JALBETIA.ManagerLayer.Models.Modules.ConfigItems;
+using static JALBETIA.ManagerLayer.Models.Modules.ConfigItems;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,9 +1,8 @@
 using JALBETIA.HardwareLayer.Bulk.Decompile;
-using JALBETIA.HardwareLayer.Bulk.Helper;
 using JALBETIA.HardwareLayer.Bulk.Models;
 using JALBETIA.ManagerLayer.Models.Actors;
 using JALBETIA.ManagerLayer.Models.Modules;
-using JALBETIA.ManagerLayer.Models.Modules.ConfigItems;
+using static JALBETIA.ManagerLayer.Models.Modules.ConfigItems;
 using System.Collections;
 using System.Collections.Generic;
 

@@ -7,7 +7,6 @@ using JALBETIA.HardwareLayer.Bulk.Models;
 using JALBETIA.ManagerLayer;
 using JALBETIA.ManagerLayer.Controllers.EventGroups;
 using JALBETIA.ManagerLayer.Models.Actors;
-using JALBETIA.ManagerLayer.Models.ConfigModel;
 using JALBETIA.ManagerLayer.Models.EventGroups;
 using JALBETIA.ManagerLayer.Models.Modules;
 using JALBETIA.ManagerLayer.Models.Sensors;

@@ -10,7 +10,6 @@ using JALBETIA.ManagerLayer.Models.Modules;
 using JALBETIA.ManagerLayer.Models.Sensors;
 using JALBETIA.HardwareLayer.Bulk.Models;
 using JALBETIALIB.Konfig;
-using JALBETIALIB.Bulk;
 
 namespace JALBETIA.HardwareLayer.Bulk.Compile
 {

@@ -5,7 +5,7 @@ using System.Linq;
 
 using JALBETIA.HardwareLayer.Bulk.Models;
 using JALBETIA.ManagerLayer.Models.Modules;
-using JALBETIA.ManagerLayer.Models.Modules.ConfigItems;
+using static JALBETIA.ManagerLayer.Models.Modules.ConfigItems;
 
 using static JALBETIA.HardwareLayer.Bulk.BulkEnums;
 using static JALBETIA.HardwareLayer.Bulk.Models.Adresses;

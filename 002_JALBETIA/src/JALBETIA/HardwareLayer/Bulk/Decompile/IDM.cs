@@ -3,9 +3,9 @@ using System;
 using System.Collections.Generic;
 using JALBETIA.HardwareLayer.Bulk;
 using JALBETIA.ManagerLayer.Models.Modules;
-using JALBETIA.ManagerLayer.Models.Modules.ConfigItems;
+using static JALBETIA.ManagerLayer.Models.Modules.ConfigItems;
 using JALBETIA.ManagerLayer.Models;
-using JALBETIA.ManagerLayer.Models.Modules.DriveModule;
+using static JALBETIA.ManagerLayer.Models.Modules.DriveModule;
 using System.Collections;
 
 namespace JALBETIA.HardwareLayer.Bulk.Decompile {

@@ -2,7 +2,7 @@ using JALBETIA.HardwareLayer.Bulk.Models;
 using JALBETIA.ManagerLayer.Models.Modules;
 using System.Collections;
 using System.Collections.Generic;
-using JALBETIA.ManagerLayer.Models.Modules.ConfigItems;
+using static JALBETIA.ManagerLayer.Models.Modules.ConfigItems;
 
 
 namespace JALBETIA.HardwareLayer.Bulk.Decompile {

@@ -1,6 +1,6 @@
 using JALBETIA.HardwareLayer.Bulk.Models;
 using JALBETIA.ManagerLayer.Models.Modules;
-using JALBETIA.ManagerLayer.Models.Modules.ConfigItems;
+using static JALBETIA.ManagerLayer.Models.Modules.ConfigItems;
 using System.Collections;
 using System.Collections.Generic;
 

@@ -1,9 +1,9 @@
 using JALBETIA.HardwareLayer.Bulk.Models;
 using JALBETIA.HardwareLayer.Bulk;
 using JALBETIA.ManagerLayer.Models.Modules;
-using JALBETIA.ManagerLayer.Models.Modules.ConfigItems;
+using static JALBETIA.ManagerLayer.Models.Modules.ConfigItems;
 using JALBETIA.ManagerLayer.Models;
-using JALBETIA.ManagerLayer.Models.Modules.DriveModule;
+using static JALBETIA.ManagerLayer.Models.Modules.DriveModule;
 using System.Collections;
 
 namespace JALBETIA.HardwareLayer.Bulk.Decompile {

@@ -1,8 +1,7 @@
 using JALBETIA.HardwareLayer.Bulk.Models;
 using JALBETIA.ManagerLayer.Models.Actors;
-using JALBETIA.ManagerLayer.Models.Events;
 using JALBETIA.ManagerLayer.Models.Modules;
-using JALBETIA.ManagerLayer.Models.Modules.ConfigItems;
+using static JALBETIA.ManagerLayer.Models.Modules.ConfigItems;
 using System.Collections.Generic;
 using System.Collections;
 

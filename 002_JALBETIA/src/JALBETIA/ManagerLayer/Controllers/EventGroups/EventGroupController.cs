@@ -5,7 +5,6 @@ using JALBETIA.PresentationLayer.Gui.CustomUiElements;
 using JALBETIA.PresentationLayer.Views.EventGroups;
 using JALBETIA.Resources.Languages;
 using JALBETIALIB.Konfig;
-using JALBETIALIB.Protocols.Defines;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;

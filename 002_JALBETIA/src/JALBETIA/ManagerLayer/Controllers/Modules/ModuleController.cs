@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 
 using JALBETIA.ManagerLayer.Models.Modules;
-using JALBETIA.ManagerLayer.Models.Modules.ConfigItems;
+using static JALBETIA.ManagerLayer.Models.Modules.ConfigItems;
 using JALBETIA.PresentationLayer.CustomUiElements;
 using JALBETIA.PresentationLayer.Views.Modules;
 using JALBETIA.PresentationLayer.Views.Modules.CM_SM;

@@ -1,5 +1,4 @@
 using System;
-using JALBETIA.ManagerLayer.Appliers;
 using System.Collections.Generic;
 using JALBETIA.ManagerLayer.Controllers.EventGroups;
 using JALBETIA.ManagerLayer.Models.Actors;

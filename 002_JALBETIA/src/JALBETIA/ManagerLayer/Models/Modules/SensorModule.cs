@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using JALBETIA.ManagerLayer.Appliers;
 using JALBETIA.ManagerLayer.Controllers.EventGroups;
 using JALBETIA.ManagerLayer.Models.Sensors;
 using JALBETIA.Resources;

@@ -1,7 +1,7 @@
 using JALBETIA.ManagerLayer.Models.Modules;
 using JALBETIA.ManagerLayer.Controllers.EventGroups;
 using JALBETIALIB.Konfig;
-using JALBETIA.ManagerLayer.Models.Modules.ConfigItems;
+using static JALBETIA.ManagerLayer.Models.Modules.ConfigItems;
 using System;
 
 namespace JALBETIA.ManagerLayer.Models.Sensors

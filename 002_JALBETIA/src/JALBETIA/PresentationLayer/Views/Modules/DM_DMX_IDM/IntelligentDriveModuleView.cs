@@ -1,7 +1,7 @@
 using JALBETIA.ManagerLayer;
 using JALBETIA.ManagerLayer.Models.Modules;
-using JALBETIA.ManagerLayer.Models.Modules.ConfigItems;
-using JALBETIA.ManagerLayer.Models.Modules.DriveModule;
+using static JALBETIA.ManagerLayer.Models.Modules.ConfigItems;
+using static JALBETIA.ManagerLayer.Models.Modules.DriveModule;
 using JALBETIA.PresentationLayer.CustomUiElements;
 using JALBETIA.PresentationLayer.Gui;
 using JALBETIA.PresentationLayer.Gui.CustomUIElements;

@@ -1,8 +1,7 @@
 using System.Collections.Generic;
 using JALBETIA.PresentationLayer.CustomUiElements;
-using JALBETIA.Data_Exchange_Classes;
 using JALBETIA.ManagerLayer.Models.Modules;
-using JALBETIA.ManagerLayer.Models.Modules.ConfigItems;
+using static JALBETIA.ManagerLayer.Models.Modules.ConfigItems;
 
 namespace JALBETIA.PresentationLayer.Views.Modules.KNX
 {

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using JALBETIA.PresentationLayer.Gui;
 using JALBETIA.ManagerLayer.Models.Modules;
 using JALBETIA.PresentationLayer.CustomUiElements;
-using JALBETIA.ManagerLayer.Models.Modules.ConfigItems;
+using static JALBETIA.ManagerLayer.Models.Modules.ConfigItems;
 
 namespace JALBETIA.PresentationLayer.Views.Modules.PM
 {

@@ -5,7 +5,7 @@ using JALBETIA.PresentationLayer.CustomUiElements;
 using JALBETIA.PresentationLayer.Gui;
 using JALBETIA.ManagerLayer;
 using JALBETIA.ManagerLayer.Models.Modules;
-using JALBETIA.ManagerLayer.Models.Modules.ConfigItems;
+using static JALBETIA.ManagerLayer.Models.Modules.ConfigItems;
 using JALBETIA.PresentationLayer.Gui.CustomUIElements;
 
 namespace JALBETIA.PresentationLayer.Views.Modules.RM

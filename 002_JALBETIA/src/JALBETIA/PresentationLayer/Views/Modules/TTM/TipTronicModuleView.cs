@@ -1,5 +1,5 @@
 using JALBETIA.ManagerLayer.Models.Modules;
-using JALBETIA.ManagerLayer.Models.Modules.ConfigItems;
+using static JALBETIA.ManagerLayer.Models.Modules.ConfigItems;
 using JALBETIA.PresentationLayer.CustomUiElements;
 using JALBETIA.PresentationLayer.Gui;
 using JALBETIA.Resources.Languages;
