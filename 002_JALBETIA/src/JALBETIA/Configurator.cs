@@ -31,6 +31,12 @@ namespace JALBETIA
         /// </summary>
         public Configurator(bool onlyLocal, bool isUnstable, bool gatherLiveData, bool show = true)
         {
+            // The module and event group registries are single instances reached through
+            // getInstance; they are made once, here at the start.
+            if (ModuleManager.getInstance() == null)
+                new ModuleManager();
+            if (EventGroupManager.getInstance() == null)
+                new EventGroupManager();
             mDeviceManager = new AuDeviceManager(onlyLocal, gatherLiveData);
             mDeviceManager.registerAuEventsReceiver(this);
             if (show)
@@ -94,7 +100,7 @@ namespace JALBETIA
                 case AuEvents.HardwareEvents.CONFIGURATION_LOADING_CANCLED:
                     mConfigurationView.Invoke(new MethodInvoker(delegate
                     {
-                        mConfigurationView.inLoadingState(false);
+                        mConfigurationView.inLoadingState(false, "");
                         // Buttons are re-enabled only when a licence level above zero is
                         // registered, same rule in every abort path below.
                         mConfigurationView.setButtonAccess(ProductRegistration.SerialCode.getLicenseLevel() > 0);
@@ -135,7 +141,7 @@ namespace JALBETIA
                     mConfigurationView.Invoke(new MethodInvoker(delegate
                     {
                         mConfigurationView.showMessage(message);
-                        mConfigurationView.inLoadingState(false);
+                        mConfigurationView.inLoadingState(false, "");
                         mConfigurationView.setButtonAccess(ProductRegistration.SerialCode.getLicenseLevel() > 0);
                     }));
                     break;

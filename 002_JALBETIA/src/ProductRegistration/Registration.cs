@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;
-using GlobalSettings = JALBETIA.ManagerLayer.Models.Modules.GlobalSettings;
 
 namespace ProductRegistration
 {
@@ -297,7 +296,7 @@ namespace ProductRegistration
         /// This reads the level from stored registration only. Any temporary licence held in
         /// tempLic is not considered, unlike CheckLic.
         /// </summary>
-        internal static JALBETIA.ManagerLayer.Models.Modules.GlobalSettings.LicenseLevel getLicenseLevel()
+        internal static LicenseLevel getLicenseLevel()
         {
             SerialCode serialCode = new SerialCode();
             return serialCode.getLicLevel();

@@ -497,7 +497,7 @@ namespace ProductRegistration
         {
             if (fileName.Length == 0)
             {
-                fileName = JALBETIALIB.Helper.Path.GetMyAppDataFolder() + @"//RWAKonfig//RWAKonfig.LIC";
+                fileName = GetMyAppDataFolder() + @"//RWAKonfig//RWAKonfig.LIC";
             }
             if (File.Exists(fileName))
             {

@@ -70,7 +70,7 @@ namespace JALBETIA.ManagerLayer
 
         public void hardwareListenerEventHappened(AuEvents.HardwareEvents auEvent, TorteDexListener sender)
         {
-            if (auEvent == AuEvents.HardwareEvents.NEW_DEVICE_CONNECTED)
+            if (auEvent == AuEvents.HardwareEvents.CONTROL_UNIT_FOUND)
                 mConnectedDevice = sender.device;
 
             eventHappened(auEvent);
@@ -165,7 +165,7 @@ namespace JALBETIA.ManagerLayer
 
         public void startListeners()
         {
-            if (ProductRegistration.SerialCode.getLicenseLevel() != ProductRegistration.ELicenseLevel.DEMO)
+            if (ProductRegistration.SerialCode.getLicenseLevel() != ProductRegistration.LicenseLevel.View)
                 addEmulatorListener();
 
 
@@ -524,7 +524,7 @@ namespace JALBETIA.ManagerLayer
             IAuEventsReceiver reciever)
         {
 
-            var bulkConnection = BulkDeviceListener.getBulkConnection(reciever);
+            IAuDevice bulkConnection = BulkDeviceListener.getBulkConnection(reciever);
             bulkConnection.writeConfigurations(configurations);
         }
 

@@ -289,7 +289,7 @@ namespace JALBETIA.HardwareLayer.Bulk
             byte[] firmwareFlash = new byte[1];
             byte[] firmwareEeprom = new byte[1];
             logStatus(strings._INITIALIZE_FIRMWARE);
-            Firmware.initializeFirmware(moduleType, ref firmwareFlash, ref firmwareEeprom);
+            Firmware.initializeFirmware((Firmware.ModuleType) moduleType, ref firmwareFlash, ref firmwareEeprom);
             if (moduleType == StandardModuleModel.ModuleType.CM)
                 flashControlModule(firmwareFlash, canId);
             else
@@ -1928,7 +1928,8 @@ namespace JALBETIA.HardwareLayer.Bulk
                     logStatus(strings._START_WRITING_CAN + " " + configuration.Key);
                 }
                 var ramStream = new MemoryStream();
-                var progv6CFG = new byte[0x2EE];
+                // MODCONF_BEGIN plus ten bytes for each module id 0–65; the control module is id 65.
+                var progv6CFG = new byte[0x2F8];
                 // Indexed by module id. The 66 slots cover ids 0–65; the MM at id 66 is never
                 // stored here.
                 var moduleParameters = new Dictionary<ConfigItems.MODULE, object>[66];
@@ -1936,9 +1937,9 @@ namespace JALBETIA.HardwareLayer.Bulk
                 // this first list.
                 var eventLists = new List<EventList>{new EventList(1)};
                 ListHelper.setDriveLineNotificationEntries(configuration.Value.modules, ref eventLists, configuration.Key);
-                // The 750-byte block starts all 0xFF, so every byte no compiler step sets stays
+                // The 760-byte block starts all 0xFF, so every byte no compiler step sets stays
                 // 0xFF.
-                for (int i = 0; i < 0x2EE; i++)
+                for (int i = 0; i < 0x2F8; i++)
                 {
                     progv6CFG[i] = 0xFF;
                 }

@@ -12,7 +12,6 @@ using JALBETIALIB.Konfig;
 using JALBETIA.HardwareLayer.Bulk.Compile;
 using static JALBETIA.HardwareLayer.Bulk.Compile.MetaVentGroup;
 using static JALBETIA.HardwareLayer.Bulk.Models.Entry;
-using static JALBETIA.ManagerLayer.Models.Modules.Module;
 using static JALBETIA.ManagerLayer.Models.Modules.DriveModule;
 using static JALBETIA.ManagerLayer.Models.Modules.MetaModule;
 
@@ -411,13 +410,13 @@ namespace JALBETIA.HardwareLayer.Bulk
             EventList eventListA = getnewEventList(ref eventlists);
             // One SET_TMR list is made for each timer, 0 to 3. The all-DM list links them all from
             // a single DM_E_LUEFTUNG_B entry below.
-            eventListA.addEntry(new Entry(Functions.SET_TMR, new List<Parameter> { new Parameter(ParamTypeEnum.U16Word, (ushort)0), new Parameter(ParamTypeEnum.U16Word, (ushort)1), new Parameter(ParamTypeEnum.U16List, new ushort[] { 248 }) }));
+            eventListA.addEntry(new Entry(Functions.DM_LUEFTUNG, new List<Parameter> { new Parameter(ParamTypeEnum.U16Word, (ushort)0), new Parameter(ParamTypeEnum.U16Word, (ushort)1), new Parameter(ParamTypeEnum.U16List, new ushort[] { 248 }) }));
             EventList eventListB = getnewEventList(ref eventlists);
-            eventListB.addEntry(new Entry(Functions.SET_TMR, new List<Parameter> { new Parameter(ParamTypeEnum.U16Word, (ushort)1), new Parameter(ParamTypeEnum.U16Word, (ushort)1), new Parameter(ParamTypeEnum.U16List, new ushort[] { 248 }) }));
+            eventListB.addEntry(new Entry(Functions.DM_LUEFTUNG, new List<Parameter> { new Parameter(ParamTypeEnum.U16Word, (ushort)1), new Parameter(ParamTypeEnum.U16Word, (ushort)1), new Parameter(ParamTypeEnum.U16List, new ushort[] { 248 }) }));
             EventList eventListC = getnewEventList(ref eventlists);
-            eventListC.addEntry(new Entry(Functions.SET_TMR, new List<Parameter> { new Parameter(ParamTypeEnum.U16Word, (ushort)2), new Parameter(ParamTypeEnum.U16Word, (ushort)1), new Parameter(ParamTypeEnum.U16List, new ushort[] { 248 }) }));
+            eventListC.addEntry(new Entry(Functions.DM_LUEFTUNG, new List<Parameter> { new Parameter(ParamTypeEnum.U16Word, (ushort)2), new Parameter(ParamTypeEnum.U16Word, (ushort)1), new Parameter(ParamTypeEnum.U16List, new ushort[] { 248 }) }));
             EventList eventListD = getnewEventList(ref eventlists);
-            eventListD.addEntry(new Entry(Functions.SET_TMR, new List<Parameter> { new Parameter(ParamTypeEnum.U16Word, (ushort)3), new Parameter(ParamTypeEnum.U16Word, (ushort)1), new Parameter(ParamTypeEnum.U16List, new ushort[] { 248 }) }));
+            eventListD.addEntry(new Entry(Functions.DM_LUEFTUNG, new List<Parameter> { new Parameter(ParamTypeEnum.U16Word, (ushort)3), new Parameter(ParamTypeEnum.U16Word, (ushort)1), new Parameter(ParamTypeEnum.U16List, new ushort[] { 248 }) }));
 
             allDMList.addEntry(new Entry(Functions.DM_E_LUEFTUNG_B, new List<Parameter> { new Parameter(ParamTypeEnum.U16List, new ushort[0]) }, new ushort[4] { (ushort)eventListA.GetIndex(), (ushort)eventListB.GetIndex(), (ushort)eventListC.GetIndex(), (ushort)eventListD.GetIndex() }));
         }
@@ -560,7 +559,7 @@ namespace JALBETIA.HardwareLayer.Bulk
                     List<StandardModuleModel> tmpModules = canId == localCanId ? modules[localCanId] : modules[canId];
                     switch (moduleId)
                     {
-                        case (int)BulkEnums.GROUP_IDENTIFIER.DM:
+                        case (int)BulkEnums.IOMIDenum.ONLY_DM_MODULES:
                             foreach (StandardModuleModel smm in tmpModules)
                             {
                                 if (smm.type == StandardModuleModel.ModuleType.DM || smm.type == StandardModuleModel.ModuleType.DMX)
@@ -569,7 +568,7 @@ namespace JALBETIA.HardwareLayer.Bulk
                                 }
                             }
                             break;
-                        case (int)BulkEnums.GROUP_IDENTIFIER.IDM:
+                        case (int)BulkEnums.IOMIDenum.ONLY_IDM_MODULES:
                             foreach (StandardModuleModel smm in tmpModules)
                             {
                                 if (smm.type == StandardModuleModel.ModuleType.IDM)
@@ -578,7 +577,7 @@ namespace JALBETIA.HardwareLayer.Bulk
                                 }
                             }
                             break;
-                        case (int)BulkEnums.GROUP_IDENTIFIER.ALL_DM:
+                        case (int)BulkEnums.IOMIDenum.ANY_DRIVEMODULE:
                             foreach (StandardModuleModel smm in tmpModules)
                             {
                                 if (smm.type == StandardModuleModel.ModuleType.DM || smm.type == StandardModuleModel.ModuleType.DMX || smm.type == StandardModuleModel.ModuleType.IDM)

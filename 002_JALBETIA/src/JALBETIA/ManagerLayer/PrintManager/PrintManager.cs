@@ -85,7 +85,11 @@ namespace JALBETIA.ManagerLayer.PrintManager
 
         private static void drawImageScaled(XGraphics gfx, Image image, int x, int y, int width, int height)
         {
-            gfx.DrawImage(XImage.FromGdiPlusImage(image), new Rectangle(x, y, width, height));
+            // XImage reads the image from a stream, so it is passed on as PNG.
+            System.IO.MemoryStream stream = new System.IO.MemoryStream();
+            image.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
+            stream.Position = 0;
+            gfx.DrawImage(XImage.FromStream(stream), new XRect(x, y, width, height));
         }
 
         private static void drawString(String name, XGraphics gfx, XFont font, int x, int y, XSolidBrush color, XStringFormat strintFormats, int availabeWith = 300)
@@ -147,7 +151,7 @@ namespace JALBETIA.ManagerLayer.PrintManager
             gfx.DrawLine(XPens.Black, 10, 40, 360, 40);
             drawImageScaled(gfx, Properties.Resources.ResourceManager.GetObject("ico_company_logo") as System.Drawing.Image, 459, 0, 136, 50);
 
-            font = new XFont("Times New Roman", 14, XFontStyle.Regular);
+            font = new XFont("Times New Roman", 14, XFontStyleEx.Regular);
    
             int x = 10;
             int y = 200;
@@ -195,19 +199,19 @@ namespace JALBETIA.ManagerLayer.PrintManager
             switch (font)
             {
                 case FontType.BIG_HEADER:
-                    return new XFont("Times New Roman", 19, XFontStyle.BoldItalic);
+                    return new XFont("Times New Roman", 19, XFontStyleEx.BoldItalic);
                 case FontType.HEADER:
-                    return new XFont("Times New Roman", 16, XFontStyle.BoldItalic);
+                    return new XFont("Times New Roman", 16, XFontStyleEx.BoldItalic);
                 case FontType.SMALL_HEADER:
-                    return new XFont("Times New Roman", 12, XFontStyle.Regular);
+                    return new XFont("Times New Roman", 12, XFontStyleEx.Regular);
                 case FontType.STANDARD:
-                    return new XFont("Times New Roman", 9, XFontStyle.Regular);
+                    return new XFont("Times New Roman", 9, XFontStyleEx.Regular);
                 case FontType.SMALL:
                     // The lowercase "times" relies on the font family name being matched without
                     // regard to case.
-                    return new XFont("times New Roman", 8, XFontStyle.Regular);
+                    return new XFont("times New Roman", 8, XFontStyleEx.Regular);
                 default:
-                    return new XFont("Times New Roman", 9, XFontStyle.Regular);
+                    return new XFont("Times New Roman", 9, XFontStyleEx.Regular);
             }
         }
 

@@ -6,13 +6,14 @@ namespace JALBETIA.PresentationLayer.CustomUiElements
 {
     class AuModuleButton : Button
     {
+        private StandardModuleModel mModuleModel;
         private ModuleType mModuleType;
 
         public StandardModuleModel moduleModel
         {
             get
             {
-                return moduleModel;
+                return mModuleModel;
             }
         }
 

@@ -1,4 +1,3 @@
-using JALBETIA.Common;
 using JALBETIA.HardwareLayer;
 using JALBETIA.HardwareLayer.Bulk;
 using JALBETIA.PresentationLayer.Gui;
@@ -17,7 +16,7 @@ namespace JALBETIA.PresentationLayer.Dialogs
         public MainenanceMode()
         {
             InitializeComponent();
-            ProductRegistration.Registration.LicLevel licLevel = ProductRegistration.Registration.CheckLic().getLicLevel();
+            ProductRegistration.LicenseLevel licLevel = ProductRegistration.Registration.CheckLic().getLicLevel();
 
             // A licence level of zero or below disables both actions and starts no polling.
             if (licLevel > 0)

@@ -1,9 +1,7 @@
 using JALBETIA.HardwareLayer;
 using JALBETIA.HardwareLayer.Bulk;
 using JALBETIA.ManagerLayer;
-using JALBETIA.ManagerLayer.Helper;
 using JALBETIA.ManagerLayer.Models.Modules;
-using JALBETIA.ManagerLayer.Models.Switches.PRZModule;
 using JALBETIA.PresentationLayer.Gui.CustomUIElements;
 using MySql.Data.MySqlClient;
 using System;
@@ -256,7 +254,7 @@ namespace JALBETIA.PresentationLayer.Dialogs
                 return;
             }
 
-            if (mUsbConnection.getConnectionState() != BulkEnums.ConnectionState.ConnectionState_Ok)
+            if (mUsbConnection.getConnectionState() != BulkEnums.USBConnectionStates.Connection_OK)
             {
                 Cursor.Current = Cursors.Default;
                 MessageBox.Show(this, "Verbindung fehlgeschlagen", "Error", MessageBoxButtons.OK);

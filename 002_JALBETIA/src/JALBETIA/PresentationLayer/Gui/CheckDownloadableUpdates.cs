@@ -345,7 +345,7 @@ namespace JALBETIA.PresentationLayer.Gui
             startInfo.UseShellExecute = true;
             startInfo.WorkingDirectory = ProductRegistration.SerialCode.GetMyAppDataFolder() + "\\RWAKonfig\\";
             startInfo.FileName = startInfo.WorkingDirectory + "\\Updater.exe";
-            startInfo.Arguments = "\"" + System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetAssembly(typeof(JALBETIA.PresentationLayer.Gui.Configurator)).Location) + "\"";
+            startInfo.Arguments = "\"" + System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetAssembly(typeof(JALBETIA.Configurator)).Location) + "\"";
 
             if (System.IO.File.Exists(startInfo.WorkingDirectory + "\\Updater.dat"))
             {

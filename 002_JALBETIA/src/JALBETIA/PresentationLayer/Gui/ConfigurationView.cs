@@ -1098,7 +1098,7 @@ namespace JALBETIA.PresentationLayer.Gui
         private System.Windows.Forms.Button mButtonVent;
         private System.Windows.Forms.Button mButtonWeather;
         private System.Windows.Forms.Button mButtonTime;
-        private CustomUiElements.AuModuleWrapper mModuleWrapper;
+        private JALBETIA.PresentationLayer.CustomUiElements.AuModuleWrapper mModuleWrapper;
         public AuPanel mContentWrapper;
         private TabPage tabPage1;
         private TabPage tabPage2;

@@ -26,7 +26,7 @@ namespace JALBETIA.HardwareLayer.Bulk.Compile {
                 jalbeTiaParameters[0x36] = (byte)(time >> 16);
                 jalbeTiaParameters[0x37] = (byte)(time >> 24);
 
-                Helper.ListHelper.setMaintenanceMode(module.specificValues[MODULE.MM_MAINTENANCE_PAST_BEHAVIOUR], ref eventlists);
+                ListHelper.setMaintenanceMode(module.specificValues[MODULE.MM_MAINTENANCE_PAST_BEHAVIOUR], ref eventlists);
 
 
             }

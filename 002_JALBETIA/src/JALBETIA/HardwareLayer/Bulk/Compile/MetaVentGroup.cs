@@ -20,16 +20,16 @@ namespace JALBETIA.HardwareLayer.Bulk.Compile {
         public ushort mEvaluationIDMIndex;
         public ushort mEvaluationIndex;
         public ushort mEvaluationKNXIndex;
-        public Vent mGroup;
+        public ManagerLayer.Models.EventGroups.EventGroupModel.Vent mGroup;
 
         /// <summary>
         /// The Vent is kept as given; a null argument is stored unchecked.
         /// </summary>
-        public MetaVentGroup(Vent newGroup) {
+        public MetaVentGroup(ManagerLayer.Models.EventGroups.EventGroupModel.Vent newGroup) {
             mGroup=newGroup;
         }
 
-        public Vent Models {
+        public ManagerLayer.Models.EventGroups.EventGroupModel.Vent Models {
             get {
                 return mGroup;
             }

@@ -164,7 +164,7 @@ namespace JALBETIA.HardwareLayer.Bulk.Compile
             foreach (SimpleRelaisActor actor in lst)
             {
                 Entry newEntry = new Entry();
-                newEntry.SetFunktion((uint)Entry.Functions.SIG_SWITCHREL);
+                newEntry.SetFunktion((int)Entry.Functions.SIG_SWITCHREL);
                 List<Parameter> paramList = new List<Parameter>();
                 Parameter param = new Parameter(ParamTypeEnum.U16Word);
                 // The high byte is the timeout and the low byte is output slot times 10, with the
@@ -183,7 +183,7 @@ namespace JALBETIA.HardwareLayer.Bulk.Compile
 
                 //CLOSE-LISTE
                 newEntry = new Entry();
-                newEntry.SetFunktion((uint)Entry.Functions.SIG_SWITCHREL);
+                newEntry.SetFunktion((int)Entry.Functions.SIG_SWITCHREL);
                 paramList = new List<Parameter>();
                 param = new Parameter(ParamTypeEnum.U16Word);
                 // The close entry uses +1 on the same output code as the reset entry.

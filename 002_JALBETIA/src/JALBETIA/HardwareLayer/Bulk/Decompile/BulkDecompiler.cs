@@ -333,8 +333,8 @@ namespace JALBETIA.HardwareLayer.Bulk.Decompile
         private static byte[] LoadAdditionalModulParams(Stream str)
         {
             //alle default auf 255
-            byte[] additionalModulParams = new byte[750];
-            for (int i = 0; i < 750; i++)
+            byte[] additionalModulParams = new byte[760];
+            for (int i = 0; i < 760; i++)
             {
                 additionalModulParams[i] = 0xFF;
             }

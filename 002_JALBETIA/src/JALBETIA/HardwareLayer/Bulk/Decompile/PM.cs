@@ -67,7 +67,7 @@ namespace JALBETIA.HardwareLayer.Bulk.Decompile
 				{
 					// The entry's first referenced list is only an index. It is resolved against
 					// the full set of lists.
-					EventList eventList2 = entry.GetEreignisListe()[0];
+					ushort eventList2 = entry.GetEreignisListe()[0];
 					return ListHelper.getEventListByIndex(eventList2, eventLists);
 				}
 			}

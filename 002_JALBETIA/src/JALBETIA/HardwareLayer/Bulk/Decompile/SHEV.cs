@@ -36,7 +36,7 @@ namespace JALBETIA.HardwareLayer.Bulk.Decompile
                 int group_id = 0;
                 // An entry is only a group definition when its first parameter is hex and equals
                 // 8. The second parameter then holds ushort id masks.
-                if (entry.GetFunktionAsInt() == 0 && entry.GetParam(0).GetType() == Entry.ParamType.hex && (ushort)entry.GetParam(0).GetValue() == 8)
+                if (entry.GetFunktionAsInt() == 0 && entry.GetParam(0).GetType() == ParamTypeEnum.U16 && (ushort)entry.GetParam(0).GetValue() == 8)
                 {
                     foreach (ushort idMask in (ushort[])entry.GetParam(1).GetValue())
                     {
@@ -557,7 +557,7 @@ namespace JALBETIA.HardwareLayer.Bulk.Decompile
                 Entry startTimer = local_eventlist.GetEintrag(j);
                 // Only timer-start entries with a hex first parameter equal to the timer id and a
                 // set first event list count here.
-                if (startTimer.GetFunktionAsInt() == 0x0F && startTimer.GetParam(0).GetType() == Entry.ParamType.hex  && (ushort)startTimer.GetParam(0).GetValue() == timer && startTimer.GetEreignisListe()[0] != 0)
+                if (startTimer.GetFunktionAsInt() == 0x0F && startTimer.GetParam(0).GetType() == ParamTypeEnum.U16  && (ushort)startTimer.GetParam(0).GetValue() == timer && startTimer.GetEreignisListe()[0] != 0)
                 {
                     IsTimerNeverStarted = false;
                     EventList startlist = ListHelper.getEventListByIndex(startTimer.GetEreignisListe()[0], eventlists);
@@ -584,7 +584,7 @@ namespace JALBETIA.HardwareLayer.Bulk.Decompile
             {
                 Entry entryCall = el.GetEintrag(k);
 
-                if (entryCall.GetFunktionAsInt() == 0 && entryCall.GetParam(0).GetType() == Entry.ParamType.hex && (ushort)entryCall.GetParam(0).GetValue() == 8)
+                if (entryCall.GetFunktionAsInt() == 0 && entryCall.GetParam(0).GetType() == ParamTypeEnum.U16 && (ushort)entryCall.GetParam(0).GetValue() == 8)
                 {
                     EventList eventListDMStörung = ListHelper.getEventListByIndex(entryCall.GetEreignisListe()[0], eventLists);
 

@@ -26,7 +26,7 @@ namespace JALBETIA.HardwareLayer.Bulk.Decompile
             int i = 0;
             foreach (Entry entry in eventList.getEntries())
             {
-                if (entry.GetFunktion() == Entry.Functions.sprungstart && entry.GetParam(0) != null && entry.GetParam(1) != null && entry.GetEreignisListe().Length > 0 && entry.GetEreignisListe()[0] != 0 && entry.GetParam(0).GetType() == Entry.Parameter.ParamType.PL_UINT)
+                if (entry.GetFunktion() == Entry.Functions.sprungstart && entry.GetParam(0) != null && entry.GetParam(1) != null && entry.GetEreignisListe().Length > 0 && entry.GetEreignisListe()[0] != 0 && entry.GetParam(0).GetType() == ParamTypeEnum.U16)
                 {
                     Entry entry1 = ListHelper.getEventListByIndex(entry.GetEreignisListe()[0], eventLists).GetEintrag(0);
 
@@ -291,7 +291,7 @@ namespace JALBETIA.HardwareLayer.Bulk.Decompile
             {
                 Entry entry = eventList.GetEintrag(i);
 
-                if (entry.GetFunktionAsInt() == (int)Entry.Functions.sprungstart && entry.GetParam(0).GetType() == Entry.Parameter.ParamType.PL_UINT && (ushort)entry.GetParam(0).GetValue() == 4 && entry.GetEreignisListe()[0] != 1 &&
+                if (entry.GetFunktionAsInt() == (int)Entry.Functions.sprungstart && entry.GetParam(0).GetType() == ParamTypeEnum.U16 && (ushort)entry.GetParam(0).GetValue() == 4 && entry.GetEreignisListe()[0] != 1 &&
                    rightExtendedLocalKNXWetterID((ushort[])entry.GetParam(1).GetValue()) == id)
                 {
                     EventList eventListInput = ListHelper.getEventListByIndex(entry.GetEreignisListe()[0], eventlists);

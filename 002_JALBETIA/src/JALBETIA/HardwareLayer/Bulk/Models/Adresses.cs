@@ -146,25 +146,25 @@ namespace JALBETIA.HardwareLayer.Bulk.Models
             #region ModulePDUAAdresses
             ModulePDUAAdresses = new Dictionary<ManagerLayer.Models.Modules.StandardModuleModel.ModuleType, Dictionary<ManagerLayer.Models.Modules.ConfigItems.MODULE, int[][]>>();
 
-            //SM
-            ModulePDUAAdresses.Add(ManagerLayer.Models.Modules.StandardModuleModel.ModuleType.SM, new Dictionary<ManagerLayer.Models.Modules.ConfigItems.MODULE, int[][]>()
-            {
-                {ManagerLayer.Models.Modules.ConfigItems.MODULE.DM_TURN_DELAY,      new int[][]{ new int[]{1002, 10}}},
-                {ManagerLayer.Models.Modules.ConfigItems.MODULE.DM_ON_DELAY,        new int[][]{ new int[]{1003, 0}}}
-            });
-
-
-            //BM
-            ModulePDUAAdresses.Add(ManagerLayer.Models.Modules.StandardModuleModel.ModuleType.BM, new Dictionary<ManagerLayer.Models.Modules.ConfigItems.MODULE, int[][]>()
-            {
-                {ManagerLayer.Models.Modules.ConfigItems.MODULE.DM_TURN_DELAY,      new int[][]{ new int[]{1002, 10}}},
-                {ManagerLayer.Models.Modules.ConfigItems.MODULE.DM_ON_DELAY,        new int[][]{ new int[]{1003, 0}}}
-            });
-
-
-
             //DM
             ModulePDUAAdresses.Add(ManagerLayer.Models.Modules.StandardModuleModel.ModuleType.DM, new Dictionary<ManagerLayer.Models.Modules.ConfigItems.MODULE, int[][]>()
+            {
+                {ManagerLayer.Models.Modules.ConfigItems.MODULE.DM_TURN_DELAY,      new int[][]{ new int[]{1002, 10}}},
+                {ManagerLayer.Models.Modules.ConfigItems.MODULE.DM_ON_DELAY,        new int[][]{ new int[]{1003, 0}}}
+            });
+
+
+            //DMX
+            ModulePDUAAdresses.Add(ManagerLayer.Models.Modules.StandardModuleModel.ModuleType.DMX, new Dictionary<ManagerLayer.Models.Modules.ConfigItems.MODULE, int[][]>()
+            {
+                {ManagerLayer.Models.Modules.ConfigItems.MODULE.DM_TURN_DELAY,      new int[][]{ new int[]{1002, 10}}},
+                {ManagerLayer.Models.Modules.ConfigItems.MODULE.DM_ON_DELAY,        new int[][]{ new int[]{1003, 0}}}
+            });
+
+
+
+            //IDM
+            ModulePDUAAdresses.Add(ManagerLayer.Models.Modules.StandardModuleModel.ModuleType.IDM, new Dictionary<ManagerLayer.Models.Modules.ConfigItems.MODULE, int[][]>()
             {
                 {ManagerLayer.Models.Modules.ConfigItems.MODULE.IDM_HYSTERESE,                  new int[][]{ new int[]{829, 500} } },
                 {ManagerLayer.Models.Modules.ConfigItems.MODULE.IDM_STROKE_EVALUATION_PERCENT_1,new int[][]{ new int[]{455, 255} } },

@@ -60,7 +60,33 @@ namespace JALBETIA.HardwareLayer.Bulk.Models
             BM_E_UPDATE = 58,
             IDM_E_LUEFTUNG,
             BM_POSRUECKMELD = 61,
-            BM_E_WIND_REGEN
+            BM_E_WIND_REGEN,
+
+            // Members named by the compile and decompile code. New functions take free numbers;
+            // the other names share the number of the function their lists are read back as.
+            DM_E_WIND = 2,
+            Reserv_Rezyklieranforderung1 = 29,
+            SM_ASDAY = 54,
+            IDM_E_STEERUNG = 60,
+            sprungstart = IOM_EVENT,
+            BM_LDFMUL = DM_E_LUEFTUNG,
+            GROUP_DEACTIVATE = DM_E_LUEFTUNG,
+            SHEV_OPEN = DM_LUEFTUNG,
+            ACTIVATE_VENTILATION_RELAIS_CM = CSM_MELDELINE_RESET,
+            SHEV_CLOSE = DM_RWA_NOTZU,
+            DM_LOCK = DM_SET_PRIO,
+            DM_DELSETLV = DM_SET_PRIO,
+            SM_ON = TMR_EVENT,
+            DELAYSTART = TMR_EVENT,
+            DELAY = SET_TMR,
+            BM_LDF = SM_E_LUEFTUNG,
+            CSM_ACTION = SM_E_LUEFTUNG,
+            CALL_EVENTLIST = SM_E_LUEFTUNG,
+            GROUP_ACTIVATE = SM_E_LUEFTUNG,
+            SYSTEM_MODULE_STATUS = PM_E_STOERUNG,
+            SHEV_VENT = BLACKLIST_MODUL,
+            SENDEBEFEHL = BM_E_UPDATE,
+            PFAD_START = BM_E_WIND_REGEN
         }
         /// <summary>
         /// Function table shared by all entries. It is filled once from the embedded FktSchema.xml

@@ -16,6 +16,16 @@ namespace JALBETIA.ManagerLayer.Models.Modules
   public class DriveModule : StandardModuleModel
   {
     /// <summary>
+    /// Operation modes as stored in DM_OPERATION_MODE: standard, magnet, pressure gas.
+    /// </summary>
+    public enum VentilationModes
+    {
+      Raflamat = 0,
+      RaflamatMagnet = 1,
+      Rda = 2
+    }
+
+    /// <summary>
     /// Option for one notification contact of a drive; only RM6_CONTACT uses the CAN, module and
     /// relay ids.
     /// </summary>

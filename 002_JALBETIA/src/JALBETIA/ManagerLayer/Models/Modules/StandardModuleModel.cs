@@ -183,7 +183,7 @@ namespace JALBETIA.ManagerLayer.Models.Modules {
         /// <summary>
         /// Creates the concrete model for a type; unknown types and NONE return null.
         /// </summary>
-        public static StandardModuleModel getNewModel(ModuleType type, string name, byte id, byte canId, Dictionary<string, Dictionary<ConfigItems.MODULE, object>> liveData)
+        public static StandardModuleModel getNewModel(ModuleType type, string name, byte id, byte canId, Dictionary<string, Dictionary<ConfigItems.MODULE, object>> liveData = null)
         {
             StandardModuleModel moduleModel;
             switch (type)

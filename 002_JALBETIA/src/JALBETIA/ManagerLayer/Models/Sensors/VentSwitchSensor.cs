@@ -79,15 +79,13 @@ namespace JALBETIA.ManagerLayer.Models.Sensors
 			    switch (direction)
 			    {
 				    case Function.OPEN:
-					    this.mVentSwitchSensorType = (type == ButtonType.EXTERNAL ? AuSensorActorType.OPEN : AuSensorActorType.SENDE_OPEN);
+					    this.mVentSwitchSensorType = (type == ButtonType.EXTERNAL ? AuSensorActorType.VENT_SWITCH_EXTERNAL_BUTTON_OPEN : AuSensorActorType.VENT_SWITCH_FRONT_PANEL_OPEN);
 					    break;
 				    case Function.CLOSE:
-					    this.mVentSwitchSensorType = (type == ButtonType.EXTERNAL ? AuSensorActorType.CLOSE : AuSensorActorType.SENDE_CLOSE);
+					    this.mVentSwitchSensorType = (type == ButtonType.EXTERNAL ? AuSensorActorType.VENT_SWITCH_EXTERNAL_BUTTON_CLOSE : AuSensorActorType.VENT_SWITCH_FRONT_PANEL_CLOSE);
 					    break;
 				    case Function.STOP:
-					    // A front-panel stop button maps to SENDE_CHECK, not a stop code, so the
-					    // stop function does not stay symmetric across button types.
-					    this.mVentSwitchSensorType = (type == ButtonType.EXTERNAL ? AuSensorActorType.STOP : AuSensorActorType.SENDE_CHECK);
+					    this.mVentSwitchSensorType = (type == ButtonType.EXTERNAL ? AuSensorActorType.VENT_SWITCH_EXTERNAL_BUTTON_STOP : AuSensorActorType.VENT_SWITCH_FRONT_PANEL_STOP);
 					    break;
 				    default:
 					    return;

@@ -412,7 +412,7 @@ namespace JALBETIA.PresentationLayer.Views.Modules
         /// </summary>
         internal void licenseCheck()
         {
-            if (ProductRegistration.SerialCode.getLicenseLevel() == ProductRegistration.SerialCode.LICENCE_LEVEL.TRIAL_EXPIRED)
+            if (ProductRegistration.SerialCode.getLicenseLevel() == ProductRegistration.LicenseLevel.View)
             {
                 foreach (var tempEntry in this.mCommonValuesUiElements)
                 {

@@ -50,7 +50,7 @@ namespace JALBETIA.PresentationLayer.Views.Modules.CM_SM
             // The radio button ids 0, 1 and 2 are the values stored under
             // CM_NOTIFICATION_RELAIS_TRIGGER. Reordering or renumbering them changes what is
             // written for an existing setting.
-            AuUiElementFactory.addNewIdRadioButton( rbContainer, "_NOT_REL_TRIGGERER_OFF", 0, checkIfActive: true );
+            AuUiElementFactory.addNewIdRadioButton( rbContainer, "_NOT_REL_TRIGGERER_OFF", 0, isSelected: true );
             AuUiElementFactory.addNewIdRadioButton( rbContainer, "_SWITCHED_WHEN_FAULT_OF_GRUOP", 1 );
             AuUiElementFactory.addNewIdRadioButton( rbContainer, "_SWITCHED_WHEN_IS_SHEV", 2 );
             // Each key may be added only once, because Dictionary.Add throws on a duplicate. Every
@@ -68,21 +68,21 @@ namespace JALBETIA.PresentationLayer.Views.Modules.CM_SM
             #region notificationrelaisSwitchingBehaviourPermanent
             // The permanent and timed buttons share the group box, so checking one unchecks the
             // other. Each one runs its own handler to update the duration field.
-            RadioButton b = AuUiElementFactory.addNewRadioButton( cbGroupBox, "_PERMANENT", onNotificationRelaisSwitchingBehaviourPermanentChanged, checkIfActive: true );
+            RadioButton b = (RadioButton)AuUiElementFactory.addNewRadioButton( cbGroupBox, "_PERMANENT", onNotificationRelaisSwitchingBehaviourPermanentChanged, isSelected: true );
 
             // The two switching behaviours are registered under separate keys, so each button's
             // checked state is handled as its own boolean value.
             mCommonValuesUiElements.Add( MODULE.CM_NOTIFICATION_RELAIS_SWITCHING_BEHAVIOUR_PERMANENT, b );
             #endregion
             #region notificationrelaisSwitchingBehaviourTimed
-            RadioButton bt = AuUiElementFactory.addNewRadioButton( cbGroupBox, "_TIMED", onNotificationRelaisSwitchingBehaviourTimedChanged );
+            RadioButton bt = (RadioButton)AuUiElementFactory.addNewRadioButton( cbGroupBox, "_TIMED", onNotificationRelaisSwitchingBehaviourTimedChanged );
 
             mCommonValuesUiElements.Add( MODULE.CM_NOTIFICATION_RELAIS_SWITCHING_BEHAVIOUR_TIMED, bt );
             #endregion
             #region notification Relais Duration
             // This upper bound matches a single unsigned byte, 0 to 255 seconds.
             int maxAmySecondsValue = 255;
-            AuNumericInput notRelDur = AuUiElementFactory.addNewAuNumericPanel( cbGroupBox, "_TIMER_DURATION", maxAmySecondsValue, stepSize: 1, minimum: 0, unit: "sec", changedActionTrigger: onNotificationRelaisTimeDurationChanged );
+            AuNumericInput notRelDur = (AuNumericInput)AuUiElementFactory.addNewAuNumericPanel( cbGroupBox, "_TIMER_DURATION", maxAmySecondsValue, minValue: 0, decimalPlaces: 0, unit: "sec", newHandler: onNotificationRelaisTimeDurationChanged );
             mCommonValuesUiElements.Add( MODULE.CM_NOTIFICATION_RELAIS_DURATION, notRelDur );
 
             // The field starts disabled because permanent is the default choice. Only the timed
@@ -104,7 +104,7 @@ namespace JALBETIA.PresentationLayer.Views.Modules.CM_SM
             // The surveillance ids 0 to 2 follow the same off, show failure, show failure and
             // trigger pattern as the smoke detector lines below.
             AuRadioButtonsContainer rbContainerBgu = AuUiElementFactory.getNewRadioButtonsContainer( "_BGU_EMG_OPEN_SURVEILLANCE", 1, AuColors.ventColorLight, width: 410  );
-            AuUiElementFactory.addNewIdRadioButton( rbContainerBgu, "_BGU_OFF", 0, checkIfActive: true );
+            AuUiElementFactory.addNewIdRadioButton( rbContainerBgu, "_BGU_OFF", 0, isSelected: true );
             AuUiElementFactory.addNewIdRadioButton( rbContainerBgu, "_BGU_SHOW_FAILURE", 1 );
             AuUiElementFactory.addNewIdRadioButton( rbContainerBgu, "_BGU_SHOW_FAILURE_AND_TRIGGER_SHEV", 2 );
 
@@ -114,7 +114,7 @@ namespace JALBETIA.PresentationLayer.Views.Modules.CM_SM
 
             //bgu: BGU surveillance reset
             AuRadioButtonsContainer rbContainerBguReset = AuUiElementFactory.getNewRadioButtonsContainer( "_BGU_EMG_RESET_SURVEILLANCE", 1, AuColors.ventColorLight, width: 410 );
-            AuUiElementFactory.addNewIdRadioButton( rbContainerBguReset, "_EMG_RESET_OFF", 0, checkIfActive: true );
+            AuUiElementFactory.addNewIdRadioButton( rbContainerBguReset, "_EMG_RESET_OFF", 0, isSelected: true );
             AuUiElementFactory.addNewIdRadioButton( rbContainerBguReset, "_EMG_RESET_SHOW_FAILURE", 1 );
             AuUiElementFactory.addNewIdRadioButton( rbContainerBguReset, "_EMG_RESET_SHOW_FAILURE_AND_TRIGGER_SHEV", 2 );
             // Id 3 exists only for the reset surveillance. It has no counterpart in the open
@@ -140,7 +140,7 @@ namespace JALBETIA.PresentationLayer.Views.Modules.CM_SM
 
             // Line 1 and line 2 use identical id sets, 0 to 2, stored under separate keys.
             AuRadioButtonsContainer rbContainerSdns1 = AuUiElementFactory.getNewRadioButtonsContainer( "_LINE1", 1, AuColors.ventColorLight, width: 410 );
-            AuUiElementFactory.addNewIdRadioButton( rbContainerSdns1, "_SD_1_OFF", 0, checkIfActive: true );
+            AuUiElementFactory.addNewIdRadioButton( rbContainerSdns1, "_SD_1_OFF", 0, isSelected: true );
             AuUiElementFactory.addNewIdRadioButton( rbContainerSdns1, "_SD_1_SHOW_FAILURE", 1 );
             AuUiElementFactory.addNewIdRadioButton( rbContainerSdns1, "_SD_1_SHOW_FAILURE_AND_TRIGGER_SHEV", 2 );
 
@@ -148,7 +148,7 @@ namespace JALBETIA.PresentationLayer.Views.Modules.CM_SM
             cbGroupBox.addControl( rbContainerSdns1, true, true );
 
             AuRadioButtonsContainer rbContainerSdns2 = AuUiElementFactory.getNewRadioButtonsContainer( "_LINE2", 1, AuColors.ventColorLight, width: 410 );
-            AuUiElementFactory.addNewIdRadioButton( rbContainerSdns2, "_SD_2_OFF", 0, checkIfActive: true );
+            AuUiElementFactory.addNewIdRadioButton( rbContainerSdns2, "_SD_2_OFF", 0, isSelected: true );
             AuUiElementFactory.addNewIdRadioButton( rbContainerSdns2, "_SD_2_SHOW_FAILURE", 1 );
             AuUiElementFactory.addNewIdRadioButton( rbContainerSdns2, "_SD_2_SHOW_FAILURE_AND_TRIGGER_SHEV", 2 );
 

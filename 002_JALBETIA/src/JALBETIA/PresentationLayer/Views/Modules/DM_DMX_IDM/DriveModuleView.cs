@@ -320,7 +320,7 @@ namespace JALBETIA.PresentationLayer.Views.Modules.DM_DMX_IDM
                     // With onlyRelais set, OFF is the only plain option that stays. All other
                     // entries come from RM6 relay ports. Choosing a non STANDARD operation mode
                     // builds the notification lists this way.
-                    if ( onlyRelais == false || status == DriveModule.NotContactOption.Value.OFF )
+                    if ( onlyRelais == false || status == DriveModule.NotContactOption.Value.NONE )
                     {
                         values.Add( new DriveModule.NotContactOption( status ) );
                     }

@@ -61,9 +61,9 @@ namespace JALBETIA.PresentationLayer.Views.Modules.RM
         /// </summary>
         private Control addRelais(int index, ref Dictionary<MODULE, Control> commonValuesUiElements, MODULE noneOption, MODULE collectedOption, MODULE timedOption, MODULE timerOption)
         {
-            AuCheckBoxGroupBox groupSettings = AuUiElementFactory.getNewAuCheckBoxGroupBox(2, "_RELAIS" + index, color: AuColors.ventColorLight);
+            AuCheckBoxGroupBox groupSettings = AuUiElementFactory.getNewAuCheckBoxGroupBox(2, "_RELAIS" + index, borderColor: AuColors.ventColorLight);
             // None is the default selection, so a relay with no stored mode shows as none.
-            commonValuesUiElements.Add(noneOption, AuUiElementFactory.addNewRadioButton(groupSettings, "_NONE" + index, defaultValue: true));
+            commonValuesUiElements.Add(noneOption, AuUiElementFactory.addNewRadioButton(groupSettings, "_NONE" + index, isSelected: true));
             commonValuesUiElements.Add(collectedOption, AuUiElementFactory.addNewRadioButton(groupSettings, "_COLLECTED" + index, onCollectedChanged));
             commonValuesUiElements.Add(timedOption, AuUiElementFactory.addNewRadioButton(groupSettings, "_TIMED" + index, getTimedHandler(timedOption)));
             // The duration runs from 0 to 255 seconds and starts at 0. It stays disabled until the
@@ -117,7 +117,7 @@ namespace JALBETIA.PresentationLayer.Views.Modules.RM
         /// </summary>
         private Control getRelaisFaultEvalutationBox(string name, MODULE fault_evaluation, MODULE targets, ref AuFlowLayoutGroupBox faultEvaluation)
         {
-            AuCheckBoxGroupBox r1 = AuUiElementFactory.getNewAuCheckBoxGroupBox(2, name, color: AuColors.ventColorLight);
+            AuCheckBoxGroupBox r1 = AuUiElementFactory.getNewAuCheckBoxGroupBox(2, name, borderColor: AuColors.ventColorLight);
             faultEvaluation.addControlToFlowLayout(r1);
 
             Control comboBox = AuUiElementFactory.addNewComboBox(r1, "", getFaultEvaulationOptions());

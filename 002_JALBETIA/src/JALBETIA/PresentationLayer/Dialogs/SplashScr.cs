@@ -1,0 +1,46 @@
+using System.Drawing;
+using System.Windows.Forms;
+using JALBETIA.PresentationLayer.Gui;
+using JALBETIA.Resources.Languages;
+
+namespace JALBETIA.PresentationLayer.Dialogs
+{
+    /// <summary>
+    /// Borderless window with logo, program name and version, shown while the main window loads.
+    /// </summary>
+    public class SplashScr : Form
+    {
+        public SplashScr()
+        {
+            FormBorderStyle = FormBorderStyle.None;
+            StartPosition = FormStartPosition.CenterScreen;
+            ShowInTaskbar = false;
+            BackColor = AuColors.white;
+            Size = new Size(400, 200);
+
+            Controls.Add(new PictureBox()
+            {
+                Image = Properties.Resources.ico_company_logo,
+                SizeMode = PictureBoxSizeMode.Zoom,
+                Location = new Point(20, 20),
+                Size = new Size(360, 80)
+            });
+            Controls.Add(new Label()
+            {
+                Text = Application.ProductName,
+                Font = new Font("Microsoft Sans Serif", 14F),
+                ForeColor = AuColors.primaryColor,
+                TextAlign = ContentAlignment.MiddleCenter,
+                Location = new Point(20, 110),
+                Size = new Size(360, 30)
+            });
+            Controls.Add(new Label()
+            {
+                Text = strings._SOFTWARE_VERSION + " " + Application.ProductVersion,
+                TextAlign = ContentAlignment.MiddleCenter,
+                Location = new Point(20, 145),
+                Size = new Size(360, 20)
+            });
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace JALBETIA.PresentationLayer.Gui
+{
+    /// <summary>
+    /// Receiver of events of the main window.
+    /// </summary>
+    public interface IConfigurationViewEventReceiver
+    {
+    }
+}

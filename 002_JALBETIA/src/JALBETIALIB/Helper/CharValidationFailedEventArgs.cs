@@ -1,0 +1,11 @@
+using System;
+
+namespace JALBETIALIB.Helper
+{
+    /// <summary>
+    /// Arguments of CharValidationFailedEventHandler.
+    /// </summary>
+    public class CharValidationFailedEventArgs : EventArgs
+    {
+    }
+}
