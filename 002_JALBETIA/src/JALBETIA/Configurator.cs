@@ -22,6 +22,7 @@ namespace JALBETIA
     {
         private ConfigurationView mConfigurationView;
         private AuDeviceManager mDeviceManager;
+        private bool mQuitting;
 
         /// <summary>
         /// Builds the device manager first and registers as its receiver before any view exists.
@@ -239,6 +240,11 @@ namespace JALBETIA
                 // Hardware access is stopped before the message loop ends so no listener keeps
                 // using the unit.
                 case UiEvents.USER_ALLOW_QUIT_APP:
+                    // Under Mono Application.Exit closes the main window again, which sends this
+                    // event again; only the first one quits.
+                    if (mQuitting)
+                        break;
+                    mQuitting = true;
                     mDeviceManager.stop();
                     Application.Exit();
                     break;

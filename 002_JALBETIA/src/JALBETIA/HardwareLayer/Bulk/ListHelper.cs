@@ -408,8 +408,8 @@ namespace JALBETIA.HardwareLayer.Bulk
         internal static void addDMEVentBStandardLists(ref EventList allDMList, ref List<EventList> eventlists)
         {
             EventList eventListA = getnewEventList(ref eventlists);
-            // One SET_TMR list is made for each timer, 0 to 3. The all-DM list links them all from
-            // a single DM_E_LUEFTUNG_B entry below.
+            // One list is made for each vent command, 0 to 3, each moving the DM that sent the event
+            // (248). The all-DM list links them all from a single DM_E_LUEFTUNG_B entry below.
             eventListA.addEntry(new Entry(Functions.DM_LUEFTUNG, new List<Parameter> { new Parameter(ParamTypeEnum.U16Word, (ushort)0), new Parameter(ParamTypeEnum.U16Word, (ushort)1), new Parameter(ParamTypeEnum.U16List, new ushort[] { 248 }) }));
             EventList eventListB = getnewEventList(ref eventlists);
             eventListB.addEntry(new Entry(Functions.DM_LUEFTUNG, new List<Parameter> { new Parameter(ParamTypeEnum.U16Word, (ushort)1), new Parameter(ParamTypeEnum.U16Word, (ushort)1), new Parameter(ParamTypeEnum.U16List, new ushort[] { 248 }) }));

@@ -85,9 +85,10 @@ namespace JALBETIA.ManagerLayer.PrintManager
 
         private static void drawImageScaled(XGraphics gfx, Image image, int x, int y, int width, int height)
         {
-            // XImage reads the image from a stream, so it is passed on as PNG.
+            // XImage reads the image from a stream; it is passed on as a 32-bit PNG, which XImage
+            // reads whatever the source pixel format.
             System.IO.MemoryStream stream = new System.IO.MemoryStream();
-            image.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
+            new Bitmap(image).Save(stream, System.Drawing.Imaging.ImageFormat.Png);
             stream.Position = 0;
             gfx.DrawImage(XImage.FromStream(stream), new XRect(x, y, width, height));
         }

@@ -568,13 +568,13 @@ namespace JALBETIA.PresentationLayer.Gui
         /// </summary>
         private void onUpdateButtonClicked(object sender, EventArgs e)
         {
-          string path = "http://www.vendor-updates.example/EMB8000_6/Version";
+          string path = JALBETIA.Properties.Settings.Default.UpdateServer + "Version";
 
             // Unstable builds query the unstable update channel instead of the regular version
             // file.
             if (mIsUnstable)
             {
-                path = "http://www.vendor-updates.example/EMB8000_6/unstable/Unstable";
+                path = JALBETIA.Properties.Settings.Default.UpdateServer + "unstable/Unstable";
             }
 
             CheckDownloadableUpdates form1 = new CheckDownloadableUpdates(path, this);
