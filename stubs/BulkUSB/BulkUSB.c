@@ -139,6 +139,7 @@ static int load_unit(const char *path)
         if (sscanf(line, "own %d", &a[0]) == 1) g_own = a[0];
         else if (sscanf(line, "can %d", &a[0]) == 1 && a[0] >= 0 && a[0] < NCAN) {
             u = units[a[0]] = calloc(1, sizeof(Unit));
+            memset(u->cfg, 0xFF, CFG_SIZE);   /* erased: a blank configuration */
             memset(u->ee, 0xFF, EE_SIZE);
             u->serv = 0xFFFFFFFFu;
             u->clockoff = local2009() - (long long) time(NULL);
@@ -441,7 +442,7 @@ unsigned int _SendCommand(unsigned int dev, unsigned char can, unsigned char com
         u->cursor = -1;
         return com + 1;
     case 185:   /* CM_EraseEE: factory reset */
-        memset(u->cfg, 0, CFG_SIZE);
+        memset(u->cfg, 0xFF, CFG_SIZE);
         memset(u->ee, 0xFF, EE_SIZE);
         break;
     case 161:   /* CM_WriteEE: one byte */
