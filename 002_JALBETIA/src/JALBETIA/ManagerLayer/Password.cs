@@ -95,13 +95,10 @@ namespace JALBETIA.ManagerLayer
             }
         }
 
-        /// <summary>
-        /// Only the bytes of the new password are written, so leftover bytes of a longer old
-        /// password stay in place unless deletePassword ran first.
-        /// </summary>
         public static void writePassword(byte[] parameters, string password)
         {
             ProductRegistration.Registration.setPassword(password);
+            deletePassword(parameters);
             // Characters outside ASCII are encoded as '?', so they can never match in
             // isPasswordValid, which compares against the raw char values.
             byte[] arrPw = new System.Text.ASCIIEncoding().GetBytes(password);
