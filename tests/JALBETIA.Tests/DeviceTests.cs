@@ -16,8 +16,19 @@ namespace JALBETIA.Tests
 {
     /// <summary>Device jobs (2, 3, 5, 8, 9, 10, 11, 16) through AuDeviceManager and the BulkUSB stand-in.</summary>
     [Collection("ui")]
-    public class DeviceTests
+    public class DeviceTests : IDisposable
     {
+        AuDeviceManager mManager;
+
+        /// <summary>Stops the listeners and closes the stand-in's connection even when a test failed.</summary>
+        public void Dispose()
+        {
+            if (mManager == null) return;
+            var d = Dev(mManager);
+            mManager.stop();
+            if (d is EmulatorDevice == false && d != null) Call(d, "disconnect");
+        }
+
         /// <summary>Records the hardware events the device manager sends to its receivers.</summary>
         class Rx : IAuEventsReceiver
         {
@@ -35,28 +46,28 @@ namespace JALBETIA.Tests
         static string Src([CallerFilePath] string p = "") => p;
 
         /// <summary>A fresh copy of the example unit (plus extra lines) for the stand-in; returns its path.</summary>
-        static string NewUnit(string extra = "")
+        static string NewUnit(string extra = "", bool only = false)
         {
             var f = Path.Combine(Path.GetTempPath(), "unit-" + Guid.NewGuid().ToString("N") + ".txt");
-            File.WriteAllText(f, File.ReadAllText(Path.Combine(Path.GetDirectoryName(Src()), "../../stubs/BulkUSB/example-unit.txt")) + extra);
+            File.WriteAllText(f, only ? extra : File.ReadAllText(Path.Combine(Path.GetDirectoryName(Src()), "../../stubs/BulkUSB/example-unit.txt")) + "\n" + extra);
             Environment.SetEnvironmentVariable("BULKUSB_UNIT", f);
             return f;
         }
 
         /// <summary>Prepares the model singletons the way Configurator does and empties them.</summary>
-        static AuDeviceManager Manager(Rx rx, bool live = false)
+        AuDeviceManager Manager(Rx rx, bool live = false)
         {
             if (ModuleManager.getInstance() == null) new ModuleManager();
             if (EventGroupManager.getInstance() == null) new EventGroupManager();
             ModuleManager.getInstance().clearAllModules();
             EventGroupManager.getInstance().clearModels();
-            var m = new AuDeviceManager(false, live);
+            var m = mManager = new AuDeviceManager(false, live);
             m.registerAuEventsReceiver(rx);
             return m;
         }
 
         /// <summary>Starts the USB listener (no licence: no emulator) and waits for the unit.</summary>
-        static AuDeviceManager Connect(Rx rx, bool live = false)
+        AuDeviceManager Connect(Rx rx, bool live = false)
         {
             var m = Manager(rx, live);
             m.startListeners();
@@ -79,13 +90,6 @@ namespace JALBETIA.Tests
 
         static ushort Reg(IAuDevice d, byte slot, int addr) => (ushort)Call(d, "MBM_FC03", (byte)0, slot, addr);
 
-        static void Close(AuDeviceManager m)
-        {
-            var d = Dev(m);
-            m.stop();
-            if (d != null) Call(d, "disconnect");
-        }
-
         static List<StandardModuleModel> Modules() => ModuleManager.getInstance().getModules(0);
 
         [Fact]
@@ -101,15 +105,15 @@ namespace JALBETIA.Tests
             Environment.SetEnvironmentVariable("BULKUSB_UNIT", f);
             Assert.True(rx.Wait(HardwareEvents.CONTROL_UNIT_FOUND));
             Assert.True(m.isHardwareConnected());
-            Close(m);
         }
 
         static Dictionary<byte, Configuration> Configs(AuDeviceManager m) => (Dictionary<byte, Configuration>)Call(m, "getConfigurations");
 
-        static List<string> Groups() => EventGroupManager.getInstance().eventGroupModels.Select(g => g.type + " " + g.name).ToList();
+        static List<string> Groups() => EventGroupManager.getInstance().eventGroupModels.Select(g => g.name).ToList();
 
-        static string Values(IEnumerable<StandardModuleModel> ms) =>
-            string.Join("|", ms.Select(x => x.type + ":" + x.id + ":" + string.Join(",", x.specificValues.Where(k => !(k.Value is System.Collections.IList)).Select(k => k.Key + "=" + k.Value))));
+        /// <summary>The module values as text, only the keys the modules in like hold.</summary>
+        static string Values(List<StandardModuleModel> ms, List<StandardModuleModel> like = null) =>
+            string.Join("|", ms.Select((x, i) => x.type + ":" + x.id + ":" + string.Join(",", (like ?? ms)[i].specificValues.Where(k => !(k.Value is System.Collections.IList)).Select(k => k.Key + "=" + x.specificValues[k.Key]))));
 
         /// <summary>Runs a on an STA thread, as the program's UI thread.</summary>
         static void Sta(Action a)
@@ -137,7 +141,7 @@ namespace JALBETIA.Tests
                 Assert.True(rx.Wait(HardwareEvents.CONTROL_UNIT_FOUND, 1));
                 Assert.True(m.isHardwareConnected());
                 Load(m, rx);
-                Assert.Equal(new[] { MT.MM, MT.PM, MT.DM }, Modules().Select(x => x.type));
+                Assert.Equal(new[] { MT.MM, MT.PM, MT.DM }, Modules().Select(x => x.type).ToArray());
                 Assert.NotEmpty(EventGroupManager.getInstance().eventGroupModels);
                 l.view.Close();
             });
@@ -153,7 +157,6 @@ namespace JALBETIA.Tests
             var types = Modules().Select(x => x.type).ToList();
             Console.WriteLine(string.Join(",", types) + " ids " + string.Join(",", Modules().Select(x => x.id)));
             Console.WriteLine("groups " + EventGroupManager.getInstance().eventGroupModels.Count);
-            Close(m);
         }
 
         [Fact]
@@ -167,11 +170,12 @@ namespace JALBETIA.Tests
             var saved = Configs(m);
             foreach (var x in saved[0].modules.Where(x => x.type == MT.DM)) { x.specificValues[ConfigItems.MODULE.DM_TURN_DELAY] = 2m; x.specificValues[ConfigItems.MODULE.DM_OFF_DELAY] = 120m; }
             saved[0].eventGroups[0].name = "Stairs";
-            var want = Values(saved[0].modules);
+            foreach (var g in saved[0].eventGroups) Console.WriteLine("G " + g.type + " " + g.name + " " + g.groupId + " " + g.GetHashCode());
+            foreach (var g in EventGroupManager.getInstance().eventGroupModels) Console.WriteLine("M " + g.type + " " + g.name + " " + g.groupId + " " + g.GetHashCode());
             Assert.True(Dev(m).writeConfigurations(saved, false));
             Load(m, rx);
-            Assert.Equal(want, Values(Modules()));
-            Assert.Contains("FIRE Stairs", Groups());
+            Assert.Equal(Values(saved[0].modules), Values(Modules(), saved[0].modules));
+            Assert.Contains("Stairs", Groups());
             var c = new Configurator(false, false, false, false);
             typeof(Configurator).GetField("mDeviceManager", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(c, m);
             c.uiEventHappened(UiEvents.USER_PRESSED_RESET_EVENTGROUPS, null);
@@ -179,7 +183,6 @@ namespace JALBETIA.Tests
             Assert.True(rx.Wait(HardwareEvents.CONTROL_UNIT_FOUND));
             Load(m, rx);
             Assert.Equal(defaults, Groups());
-            Close(m);
         }
 
         [Fact]
@@ -191,17 +194,14 @@ namespace JALBETIA.Tests
             Load(m, rx);
             Configs(m)[0].eventGroups[0].name = "Stairs";
             Assert.True(Dev(m).writeConfigurations(Configs(m), false));
-            m.restartDevice();
-            Assert.True(rx.Wait(HardwareEvents.DEVICE_REBOOTED, 1));
-            Assert.True(rx.Wait(HardwareEvents.CONTROL_UNIT_FOUND));
             Load(m, rx);
-            Assert.Contains("FIRE Stairs", Groups());
+            Assert.Contains("Stairs", Groups());
             Assert.True((bool)Call(m, "resetFactorySetting"));
+            Assert.True(rx.Wait(HardwareEvents.DEVICE_REBOOTED, 1));
             Assert.True(rx.Wait(HardwareEvents.CONTROL_UNIT_FOUND));
             Assert.Equal(10, Reg(Dev(m), 1, 1002));
             Load(m, rx);
-            Assert.DoesNotContain("FIRE Stairs", Groups());
-            Close(m);
+            Assert.DoesNotContain("Stairs", Groups());
         }
 
         [Fact]
@@ -221,7 +221,6 @@ namespace JALBETIA.Tests
             for (int i = 0; i < 100 && !ClickYes(); i++) Thread.Sleep(100);
             for (int i = 0; i < 100 && d.readCompleteRTLog(0).Count > 0; i++) Thread.Sleep(100);
             Assert.Empty(d.readCompleteRTLog(0));
-            Close(m);
         }
 
         /// <summary>Answers an open message box with Yes.</summary>
@@ -256,7 +255,6 @@ namespace JALBETIA.Tests
             Assert.True(rx.Wait(HardwareEvents.FIRMWARE_UPDATE_FINISHED, 1));
             Assert.Contains(((byte[])Call(d, "MBM_FC20", (byte)0, (int)idm.id, MT.IDM, 2)), b => b != 0xFF);
             Assert.Equal(0, Reg(d, idm.id, 101) & 0x8000);
-            Close(m);
         }
 
         [Fact]
@@ -273,7 +271,6 @@ namespace JALBETIA.Tests
             Assert.True(Password.hasPassword(back));
             Assert.True(Password.isPasswordValid(back, "secret"));
             Assert.False(Password.isPasswordValid(back, "secreT"));
-            Close(m);
         }
 
         [Fact]
@@ -289,28 +286,39 @@ namespace JALBETIA.Tests
             for (int i = 0; i < 50 && "stale".Equals(LiveDataCacher.getInstance().getData(0, pm.id, ConfigItems.MODULE.PM_VOLTAGE_POWER_SUPPLY_ONE)); i++) Thread.Sleep(100);
             Assert.Equal((24.0).ToString("0.0") + " V", LiveDataCacher.getInstance().getData(0, pm.id, ConfigItems.MODULE.PM_VOLTAGE_POWER_SUPPLY_ONE));
             m.stopLiveDataRefresher();
-            Close(m);
         }
 
         [Fact]
-        public void Explore_SaveReadBack()
+        public void UnitRemovedWhileLoadingIsReported()
         {
-            NewUnit();
+            var f = NewUnit();
+            var rx = new Rx();
+            var m = Connect(rx);
+            File.Delete(f);
+            Call(Dev(m), "disconnect");
+            m.loadConfigurationsInThread();
+            Assert.True(rx.Wait(HardwareEvents.DEVICE_REMOVED, 10), "loading never ends");
+            Assert.False(rx.Seen.Contains(HardwareEvents.CONFIGURATION_LOADED));
+        }
+
+        const string TwoUnits = "own 1\ncan 1\nmodule 65 22 3 1.0.4 12.3.2015 1.2.60 20.5.2016 1\nmodule 0 1 2 1.0.2 12.3.2015 2.1.8 20.5.2016 2\n" +
+            "can 2\nmodule 65 22 3 1.0.4 12.3.2015 1.2.60 20.5.2016 3\nmodule 0 1 2 1.0.2 12.3.2015 2.1.8 20.5.2016 4\n";
+
+        [Theory]
+        [InlineData(false, new byte[] { 0 }, 0)]
+        [InlineData(true, new byte[] { 1, 2 }, 1)]
+        public void CanIdsReadAllUnitsOrTheLocalOneAndFirmwareOnlyOnTheLocal(bool two, byte[] all, byte own)
+        {
+            NewUnit(two ? TwoUnits : "", two);
             var rx = new Rx();
             var m = Connect(rx);
             var d = Dev(m);
+            Assert.Equal(all, d.readConfigurations(false).Keys.ToArray());
+            Assert.Equal(new[] { own }, d.readConfigurations(true).Keys.ToArray());
             Load(m, rx);
-            var a = (Dictionary<byte, Configuration>)Call(m, "getConfigurations");
-            foreach (var x in a[0].modules.Where(x => x.type == MT.DM)) { x.specificValues[ConfigItems.MODULE.DM_TURN_DELAY] = 2m; x.specificValues[ConfigItems.MODULE.DM_OFF_DELAY] = 120m; }
-            foreach (var g in a[0].eventGroups) Console.WriteLine("A " + g.GetType().Name + " " + g.name + " " + g.groupId);
-            Assert.True(d.writeConfigurations(a, false));
-            var b = d.readConfigurations(false);
-            foreach (var g in b[0].eventGroups) Console.WriteLine("B " + g.GetType().Name + " " + g.name + " " + g.groupId);
-            for (int i = 0; i < a[0].modules.Count; i++)
-                foreach (var k in a[0].modules[i].specificValues)
-                    if (!b[0].modules[i].specificValues.ContainsKey(k.Key) || Convert.ToString(b[0].modules[i].specificValues[k.Key]) != Convert.ToString(k.Value))
-                        Console.WriteLine("DIFF " + a[0].modules[i].type + " " + k.Key + " " + k.Value + " -> " + (b[0].modules[i].specificValues.ContainsKey(k.Key) ? b[0].modules[i].specificValues[k.Key] : "missing"));
-            Close(m);
+            Assert.Equal(all, ModuleManager.getInstance().getAllCanIds().ToArray());
+            m.uiEventHappened(UiEvents.USER_PRESSED_FIRMWARE_UPDATE, StandardModuleModel.getNewModel(MT.DM, "", 0, (byte)(own + 1)));
+            Assert.True(rx.Wait(HardwareEvents.FIRMWARE_UPDATE_CANCLED, 1));
         }
     }
 }

@@ -9,8 +9,13 @@ namespace JALBETIA.PresentationLayer.CustomUiElements
     /// </summary>
     public class ocTabControl : TabControl
     {
+        /// <summary>
+        /// The main window adds its tab controls to the content area without sizing them, so
+        /// they fill it.
+        /// </summary>
         public ocTabControl()
         {
+            Dock = DockStyle.Fill;
             DrawMode = TabDrawMode.OwnerDrawFixed;
         }
 

@@ -17,7 +17,7 @@ namespace JALBETIA.PresentationLayer.Dialogs
             MaximizeBox = false;
             MinimizeBox = false;
             ShowInTaskbar = false;
-            Text = Application.ProductName;
+            Text = typeof(Program).Assembly.GetName().Name;
             ClientSize = new Size(400, 220);
 
             Controls.Add(new PictureBox()
@@ -29,7 +29,7 @@ namespace JALBETIA.PresentationLayer.Dialogs
             });
             Controls.Add(new Label()
             {
-                Text = Application.ProductName,
+                Text = typeof(Program).Assembly.GetName().Name,
                 Font = new Font("Microsoft Sans Serif", 14F),
                 TextAlign = ContentAlignment.MiddleCenter,
                 Location = new Point(20, 110),
@@ -37,7 +37,7 @@ namespace JALBETIA.PresentationLayer.Dialogs
             });
             Controls.Add(new Label()
             {
-                Text = strings._SOFTWARE_VERSION + " " + Application.ProductVersion,
+                Text = strings._SOFTWARE_VERSION + " " + typeof(Program).Assembly.GetName().Version,
                 TextAlign = ContentAlignment.MiddleCenter,
                 Location = new Point(20, 145),
                 Size = new Size(360, 20)

@@ -6,7 +6,8 @@ using JALBETIA.Resources.Languages;
 namespace JALBETIA.PresentationLayer.Dialogs
 {
     /// <summary>
-    /// Borderless window with logo, program name and version, shown while the main window loads.
+    /// Borderless window with logo, name and version of the program assembly, shown while the
+    /// main window loads.
     /// </summary>
     public class SplashScr : Form
     {
@@ -27,7 +28,7 @@ namespace JALBETIA.PresentationLayer.Dialogs
             });
             Controls.Add(new Label()
             {
-                Text = Application.ProductName,
+                Text = typeof(Program).Assembly.GetName().Name,
                 Font = new Font("Microsoft Sans Serif", 14F),
                 ForeColor = AuColors.primaryColor,
                 TextAlign = ContentAlignment.MiddleCenter,
@@ -36,7 +37,7 @@ namespace JALBETIA.PresentationLayer.Dialogs
             });
             Controls.Add(new Label()
             {
-                Text = strings._SOFTWARE_VERSION + " " + Application.ProductVersion,
+                Text = strings._SOFTWARE_VERSION + " " + typeof(Program).Assembly.GetName().Version,
                 TextAlign = ContentAlignment.MiddleCenter,
                 Location = new Point(20, 145),
                 Size = new Size(360, 20)
