@@ -1,0 +1,236 @@
+using JALBETIA.ManagerLayer.Models.Modules;
+using JALBETIA.PresentationLayer.Dialogs;
+using JALBETIA.PresentationLayer.Gui;
+using JALBETIA.Resources.Languages;
+using ProductRegistration;
+using System;
+using System.Collections.Generic;
+using System.Configuration;
+using System.Diagnostics;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Runtime.ExceptionServices;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+namespace JALBETIA.Tests
+{
+    /// <summary>Window jobs (12 language, 13 updates, 14 registration, 15 about/splash, 17 PRZ/maintenance) from Program.Main.</summary>
+    [Collection("ui")]
+    public class WindowTests
+    {
+        const BindingFlags BF = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
+        static readonly ApplicationSettingsBase Settings = (ApplicationSettingsBase)typeof(Program).Assembly
+            .GetType("JALBETIA.Properties.Settings").GetProperty("Default", BindingFlags.Public | BindingFlags.Static).GetValue(null);
+        readonly List<string> Boxes = new List<string>();
+
+        static string Src([CallerFilePath] string p = "") => p;
+        static string Stubs => Path.Combine(Path.GetDirectoryName(Src()), "../../stubs");
+        static T F<T>(object o, string name) => (T)o.GetType().GetField(name, BF).GetValue(o);
+        static object Call(object o, string name, params object[] a) => o.GetType().GetMethod(name, BF).Invoke(o, a);
+        static Form Open(string type) => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == type);
+
+        /// <summary>
+        /// Runs Program.Main(args) on an STA thread. Every 300 ms a WinForms timer answers any open MessageBox
+        /// (caption kept in Boxes), then tries the next step; a step returns false to be tried again. A step may
+        /// open a modal dialog: the next steps then run inside it. After the last step every form is closed.
+        /// </summary>
+        void Run(string[] args, DialogResult answer, params Func<bool>[] steps)
+        {
+            Exception failure = null;
+            int step = 0, tries = 0;
+            bool done = false;
+            var thread = new Thread(() =>
+            {
+                var timer = new System.Windows.Forms.Timer { Interval = 300 };
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                    { Boxes.Add(box.Text); box.DialogResult = answer; box.Close(); }
+                    if (done || ++tries > 100)
+                    {
+                        if (!done) failure = failure ?? new TimeoutException("step " + step + " never ready");
+                        timer.Stop();
+                        foreach (Form f in Application.OpenForms.Cast<Form>().Reverse().ToList()) f.Close();
+                        Application.Exit();
+                        return;
+                    }
+                    if (step >= steps.Length) return;
+                    int i = step++;
+                    try { if (!steps[i]()) step = i; else if (i == steps.Length - 1) done = true; }
+                    catch (Exception ex) { failure = ex; done = true; }
+                };
+                timer.Start();
+                try { Program.Main(args); } catch (Exception ex) { failure = failure ?? ex; }
+                timer.Dispose();
+            }, 64 * 1024 * 1024);
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            Assert.True(thread.Join(60000), "window did not close");
+            if (failure != null) ExceptionDispatchInfo.Capture(failure).Throw();
+            Assert.True(done, "program ended before its steps");
+        }
+
+        /// <summary>Main window open (no unit on the USB stand-in), then act on it.</summary>
+        void RunMain(Action<ConfigurationView> act, params Func<bool>[] more)
+        {
+            Environment.SetEnvironmentVariable("BULKUSB_UNIT", null);
+            Run(new string[0], DialogResult.No, new Func<bool>[] { () =>
+            {
+                var main = (ConfigurationView)Open(nameof(ConfigurationView));
+                if (main == null) return false;
+                act(main);
+                return true;
+            } }.Concat(more).ToArray());
+        }
+
+        [Fact]
+        public void Job12_LanguageIsSetSavedAndRestartOffered()
+        {
+            string old = (string)Settings["Language"], lang = old == "de-DE" ? "pl-PL" : "de-DE", caption = null;
+            CultureInfo culture = CultureInfo.DefaultThreadCurrentCulture, ui = CultureInfo.DefaultThreadCurrentUICulture;
+            try
+            {
+                RunMain(main =>
+                {
+                    caption = strings._LANGUAGE_CHANGED;
+                    F<ToolStripMenuItem>(main, "mMenuItemLanguage").DropDownItems[lang].PerformClick();
+                });
+                Assert.Equal(new[] { caption }, Boxes);
+                Assert.Equal(lang, CultureInfo.DefaultThreadCurrentUICulture.Name);
+                Settings.Reload();
+                Assert.Equal(lang, Settings["Language"]);
+            }
+            finally
+            {
+                Settings["Language"] = old;
+                Settings.Save();
+                CultureInfo.DefaultThreadCurrentCulture = culture;
+                CultureInfo.DefaultThreadCurrentUICulture = ui;
+            }
+        }
+
+        [Fact]
+        public void Job13_UpdateCheckListsOfferedVersionsAndDownloadsNewerOnes()
+        {
+            var server = Process.Start(new ProcessStartInfo("python3", "-m http.server 8000 --bind 127.0.0.1")
+            { WorkingDirectory = Path.Combine(Stubs, "update-server/www"), UseShellExecute = false, RedirectStandardError = true });
+            object oldServer = Settings["UpdateServer"];
+            string dir = SerialCode.GetMyAppDataFolder() + "/RWAKonfig/";
+            try
+            {
+                for (int i = 0; i < 50; i++) try { new TcpClient("127.0.0.1", 8000).Close(); break; } catch (SocketException) { Thread.Sleep(100); }
+                Settings["UpdateServer"] = "http://127.0.0.1:8000/EMB8000_6/";
+                RunMain(main => Call(main, "onUpdateButtonClicked", null, EventArgs.Empty), () =>
+                {
+                    var dialog = Open(nameof(CheckDownloadableUpdates));
+                    Assert.Equal(new[] { "9.9.9", "1.0.0.0", "0.0.0.0" }, new[] { "l_cnc1", "l_cnc2", "l_cnc3" }.Select(l => F<Label>(dialog, l).Text));
+                    Assert.StartsWith(strings._THIS_APPLICATION + Application.ProductVersion.Substring(0, 3), F<Label>(dialog, "label3").Text);
+                    F<Button>(dialog, "b_update").PerformClick();
+                    return true;
+                });
+                Assert.True(File.Exists(dir + "MainApp.dat"), "program not downloaded");
+                Assert.True(File.Exists(dir + "Updater.exe"), "updater not downloaded and renamed");
+                Assert.False(File.Exists(dir + "Firmware.dat"), "older firmware pack downloaded");
+            }
+            finally
+            {
+                server.Kill();
+                server.WaitForExit();
+                Settings["UpdateServer"] = oldServer;
+                foreach (var f in new[] { "MainApp.dat", "Updater.dat", "Updater.exe", "Firmware.dat" }) File.Delete(dir + f);
+            }
+        }
+
+        [Fact]
+        public void Job14_RegistrationShowsActivationCodeAndRefusesAKey()
+        {
+            string serial = new SerialCode().GetVolumeSerial("C"), code = null;
+            RunMain(main => F<Button>(main, "mAuthButton").PerformClick(), () =>
+            {
+                var dialog = Open("Registration");
+                if (dialog == null) return false;
+                code = F<TextBox>(dialog, "textBox2").Text;
+                F<TextBox>(dialog, "textBox1").Text = "12345-12345-12345-12345-12345-12345-12345-12345-12345-12345";
+                F<Button>(dialog, "okButton").PerformClick();
+                Assert.True(F<Label>(dialog, "label4").Visible, "no refusal shown");
+                Assert.Null(Call(dialog, "GetLic"));
+                return true;
+            });
+            Assert.Equal(serial + serial.Substring(0, 8), code);
+            Assert.Equal(LicenseLevel.View, SerialCode.getLicenseLevel());
+        }
+
+        [Fact]
+        public void Job15_AboutBoxAndSplashScreenShowTheVersion()
+        {
+            string version = typeof(Program).Assembly.GetName().Version.ToString();
+            RunMain(main =>
+            {
+                F<Button>(main, "mInfoButton").PerformClick();
+                var about = (AboutBox)Open(nameof(AboutBox));
+                Assert.Contains(about.Controls.Cast<Control>(), c => c.Text.EndsWith(" " + version));
+                about.AcceptButton.PerformClick();
+                Assert.Null(Open(nameof(AboutBox)));
+
+                var splash = F<Form>(main, "mSplashScreen");
+                Call(main, "inLoadingState", true, "");
+                Assert.True(splash.Visible && !main.Enabled);
+                Assert.Contains(splash.Controls.Cast<Control>(), c => c.Text.EndsWith(" " + version));
+                Call(main, "inLoadingState", false, "");
+                Assert.True(!splash.Visible && main.Enabled);
+            });
+        }
+
+        [Fact]
+        public void Job17_PrzModuleStartsWithItsBatteryList()
+        {
+            Run(new[] { "prz" }, DialogResult.OK, () =>
+            {
+                var prz = Open(nameof(PRZModule));
+                if (prz == null) return false;
+                var batteries = F<ComboBox>(prz, "mBatteryCapacityValue");
+                Assert.NotEmpty(batteries.Items);
+                Assert.Equal(Akku.getAllAkkus(), batteries.Items.Cast<Akku>());
+                Assert.Equal(0, batteries.SelectedIndex);
+                return true;
+            });
+        }
+
+        [Fact]
+        public void Job17_MaintenanceModeWithoutLicenceAsksForRegistrationAndStaysLocked()
+        {
+            var unit = Path.Combine(Path.GetTempPath(), "unit-" + Guid.NewGuid().ToString("N") + ".txt");
+            File.Copy(Path.Combine(Stubs, "BulkUSB/example-unit.txt"), unit);
+            Environment.SetEnvironmentVariable("BULKUSB_UNIT", unit);
+            try
+            {
+                Run(new[] { "maintenance" }, DialogResult.OK, () =>
+                {
+                    var dialog = Open("Registration");
+                    if (dialog == null) return false;
+                    F<Button>(dialog, "cancelButton").PerformClick();
+                    return true;
+                }, () =>
+                {
+                    var window = Open(nameof(MainenanceMode));
+                    if (window == null) return false;
+                    Assert.False(F<Button>(window, "button1").Enabled || F<Button>(window, "button2").Enabled);
+                    Assert.Null(F<object>(window, "mDevice"));
+                    return true;
+                });
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("BULKUSB_UNIT", null);
+                File.Delete(unit);
+                File.Delete(unit + ".state");
+            }
+        }
+    }
+}
