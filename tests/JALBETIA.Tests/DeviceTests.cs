@@ -38,22 +38,25 @@ namespace JALBETIA.Tests
         }
 
         AuDeviceManager mManager;
+        string mUnit;
         readonly Rx rx = new Rx();
 
-        /// <summary>Stops the listeners and closes the stand-in's connection, also after a failure.</summary>
+        /// <summary>Stops the listeners and closes the stand-in's connection, also after a failure; later tests see no unit.</summary>
         public void Dispose()
         {
+            Environment.SetEnvironmentVariable("BULKUSB_UNIT", null);
             var d = mManager == null ? null : Dev(mManager);
             mManager?.stop();
             if (d != null && !(d is EmulatorDevice)) Call(d, "disconnect");
+            if (mUnit != null) { File.Delete(mUnit + ".state"); File.Delete(mUnit); }
         }
 
         static string Src([CallerFilePath] string p = "") => p;
 
         /// <summary>A fresh copy of the example unit plus extra lines (or only them) for the stand-in.</summary>
-        static string NewUnit(string extra = "", bool only = false)
+        string NewUnit(string extra = "", bool only = false)
         {
-            var f = Path.Combine(Path.GetTempPath(), "unit-" + Guid.NewGuid().ToString("N") + ".txt");
+            var f = mUnit = Path.Combine(Path.GetTempPath(), "unit-" + Guid.NewGuid().ToString("N") + ".txt");
             File.WriteAllText(f, (only ? "" : File.ReadAllText(Path.Combine(Path.GetDirectoryName(Src()), "../../stubs/BulkUSB/example-unit.txt")) + "\n") + extra);
             Environment.SetEnvironmentVariable("BULKUSB_UNIT", f);
             return f;

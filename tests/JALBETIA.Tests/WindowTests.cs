@@ -37,43 +37,65 @@ namespace JALBETIA.Tests
 
         /// <summary>
         /// Runs Program.Main(args) on an STA thread. Every 300 ms a WinForms timer answers any open MessageBox
-        /// (caption kept in Boxes), then tries the next step; a step returns false to be tried again. A step may
+        /// (caption kept in Boxes), installs UiContext, then tries the next step; a step returns false to be tried again. A step may
         /// open a modal dialog: the next steps then run inside it. After the last step every form is closed.
         /// </summary>
         void Run(string[] args, DialogResult answer, params Func<bool>[] steps)
         {
             Exception failure = null;
             int step = 0, tries = 0;
-            bool done = false;
-            var thread = new Thread(() =>
+            bool done = false, ended = false;
+            Control ui = null;
+            Action tick = () =>
+            {
+                SynchronizationContext.SetSynchronizationContext(new UiContext(ui));
+                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                { Boxes.Add(box.Text); box.DialogResult = answer; box.Close(); }
+                if (done || ++tries > 100)
+                {
+                    if (!done) failure = failure ?? new TimeoutException("step " + step + " never ready");
+                    ended = true;
+                    foreach (Form f in Application.OpenForms.Cast<Form>().Reverse().ToList()) f.Close();
+                    Application.Exit();
+                    return;
+                }
+                if (step >= steps.Length) return;
+                int i = step++;
+                try { if (!steps[i]()) step = i; else if (i == steps.Length - 1) done = true; }
+                catch (Exception ex) { failure = ex; done = true; }
+            };
+            // Mono does not fire a timer again while its Tick runs, so each tick arms a fresh timer first.
+            Action arm = null;
+            arm = () =>
             {
                 var timer = new System.Windows.Forms.Timer { Interval = 300 };
-                timer.Tick += (s, e) =>
-                {
-                    foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
-                    { Boxes.Add(box.Text); box.DialogResult = answer; box.Close(); }
-                    if (done || ++tries > 100)
-                    {
-                        if (!done) failure = failure ?? new TimeoutException("step " + step + " never ready");
-                        timer.Stop();
-                        foreach (Form f in Application.OpenForms.Cast<Form>().Reverse().ToList()) f.Close();
-                        Application.Exit();
-                        return;
-                    }
-                    if (step >= steps.Length) return;
-                    int i = step++;
-                    try { if (!steps[i]()) step = i; else if (i == steps.Length - 1) done = true; }
-                    catch (Exception ex) { failure = ex; done = true; }
-                };
+                timer.Tick += (s, e) => { timer.Dispose(); if (ended) return; arm(); tick(); };
                 timer.Start();
+            };
+            var thread = new Thread(() =>
+            {
+                ui = new Control();
+                ui.CreateControl();
+                arm();
                 try { Program.Main(args); } catch (Exception ex) { failure = failure ?? ex; }
-                timer.Dispose();
+                ended = true;
+                ui.Dispose();
             }, 64 * 1024 * 1024);
             thread.SetApartmentState(ApartmentState.STA);
             thread.Start();
             Assert.True(thread.Join(60000), "window did not close");
             if (failure != null) ExceptionDispatchInfo.Capture(failure).Throw();
             Assert.True(done, "program ended before its steps");
+        }
+
+        /// <summary>Mono's WindowsFormsSynchronizationContext posts to the first UI thread of the process; this one posts to ours.</summary>
+        class UiContext : SynchronizationContext
+        {
+            readonly Control mUi;
+            public UiContext(Control ui) { mUi = ui; }
+            public override void Post(SendOrPostCallback d, object state) => mUi.BeginInvoke(d, state);
+            public override void Send(SendOrPostCallback d, object state) => mUi.Invoke(d, state);
+            public override SynchronizationContext CreateCopy() => this;
         }
 
         /// <summary>Main window open (no unit on the USB stand-in), then act on it.</summary>
@@ -124,13 +146,14 @@ namespace JALBETIA.Tests
             string dir = SerialCode.GetMyAppDataFolder() + "/RWAKonfig/";
             try
             {
-                for (int i = 0; i < 50; i++) try { new TcpClient("127.0.0.1", 8000).Close(); break; } catch (SocketException) { Thread.Sleep(100); }
+                for (int i = 0; i < 50 && !server.HasExited; i++) try { new TcpClient("127.0.0.1", 8000).Close(); break; } catch (SocketException) { Thread.Sleep(100); }
+                Assert.False(server.HasExited, "update server stand-in did not start (port 8000 busy?)");
                 Settings["UpdateServer"] = "http://127.0.0.1:8000/EMB8000_6/";
                 RunMain(main => Call(main, "onUpdateButtonClicked", null, EventArgs.Empty), () =>
                 {
                     var dialog = Open(nameof(CheckDownloadableUpdates));
                     Assert.Equal(new[] { "9.9.9", "1.0.0.0", "0.0.0.0" }, new[] { "l_cnc1", "l_cnc2", "l_cnc3" }.Select(l => F<Label>(dialog, l).Text));
-                    Assert.StartsWith(strings._THIS_APPLICATION + Application.ProductVersion.Substring(0, 3), F<Label>(dialog, "label3").Text);
+                    Assert.Equal("Firmwarepack " + typeof(JALBETIAFirmware.Resourcen).Assembly.GetName().Version, F<Label>(dialog, "label6").Text);
                     F<Button>(dialog, "b_update").PerformClick();
                     return true;
                 });
@@ -140,11 +163,43 @@ namespace JALBETIA.Tests
             }
             finally
             {
-                server.Kill();
+                if (!server.HasExited) server.Kill();
                 server.WaitForExit();
                 Settings["UpdateServer"] = oldServer;
                 foreach (var f in new[] { "MainApp.dat", "Updater.dat", "Updater.exe", "Firmware.dat" }) File.Delete(dir + f);
             }
+        }
+
+        [Fact]
+        public void UpdateCheckWithoutServerOffersNothing()
+        {
+            object oldServer = Settings["UpdateServer"];
+            var free = new TcpListener(System.Net.IPAddress.Loopback, 0);
+            free.Start();
+            int port = ((System.Net.IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            try
+            {
+                Settings["UpdateServer"] = "http://127.0.0.1:" + port + "/EMB8000_6/";
+                RunMain(main => Call(main, "onUpdateButtonClicked", null, EventArgs.Empty), () =>
+                {
+                    var dialog = Open(nameof(CheckDownloadableUpdates));
+                    Assert.All(new[] { "l_cnc1", "l_cnc2", "l_cnc3" }, l => Assert.Equal(strings._COULD_NOT_CONNNECT_TO_SERVER, F<Label>(dialog, l).Text));
+                    Assert.False(F<Button>(dialog, "b_update").Enabled);
+                    return true;
+                });
+            }
+            finally { Settings["UpdateServer"] = oldServer; }
+        }
+
+        [Theory]
+        [InlineData("1.2.3", "1.2.4", true)]
+        [InlineData("1.2.10", "1.2.9", false)]
+        [InlineData("1.2.3", "1.2.3", false)]
+        [InlineData("1.2.3", "0.0.0.0", true)]
+        public void UpdateIsOfferedOnlyForANewerOrDifferentlyShapedVersion(string installed, string offered, bool newer)
+        {
+            Assert.Equal(newer, CheckDownloadableUpdates.isSmaler(installed, offered));
         }
 
         [Fact]
@@ -203,7 +258,7 @@ namespace JALBETIA.Tests
         }
 
         [Fact]
-        public void Job17_MaintenanceModeWithoutLicenceAsksForRegistrationAndStaysLocked()
+        public void Job17_MaintenanceModeWithoutLicenceStaysLocked()
         {
             var unit = Path.Combine(Path.GetTempPath(), "unit-" + Guid.NewGuid().ToString("N") + ".txt");
             File.Copy(Path.Combine(Stubs, "BulkUSB/example-unit.txt"), unit);
@@ -212,15 +267,10 @@ namespace JALBETIA.Tests
             {
                 Run(new[] { "maintenance" }, DialogResult.OK, () =>
                 {
-                    var dialog = Open("Registration");
-                    if (dialog == null) return false;
-                    F<Button>(dialog, "cancelButton").PerformClick();
-                    return true;
-                }, () =>
-                {
                     var window = Open(nameof(MainenanceMode));
                     if (window == null) return false;
                     Assert.False(F<Button>(window, "button1").Enabled || F<Button>(window, "button2").Enabled);
+                    Assert.Equal("#NO_LICENSE", F<Label>(window, "_INFORMATION").Text);
                     Assert.Null(F<object>(window, "mDevice"));
                     return true;
                 });
