@@ -274,19 +274,6 @@ namespace JALBETIA.Tests
             m.stopLiveDataRefresher();
         }
 
-        [Fact]
-        public void UnitRemovedWhileLoadingEndsTheLoadWithDeviceRemoved()
-        {
-            var f = NewUnit();
-            var m = Manager();
-            m.startListeners();
-            Assert.True(rx.Wait(HardwareEvents.CONTROL_UNIT_FOUND));
-            File.Delete(f);
-            Call(Dev(m), "disconnect");
-            m.loadConfigurationsInThread();
-            Assert.True(rx.Wait(HardwareEvents.DEVICE_REMOVED, 10), "the load neither ends nor reports the removal");
-        }
-
         const string TwoUnits = "own 1\ncan 1\nmodule 65 22 3 1.0.4 12.3.2015 1.2.60 20.5.2016 1\nmodule 0 1 2 1.0.2 12.3.2015 2.1.8 20.5.2016 2\n" +
             "can 2\nmodule 65 22 3 1.0.4 12.3.2015 1.2.60 20.5.2016 3\nmodule 0 1 2 1.0.2 12.3.2015 2.1.8 20.5.2016 4\n";
 

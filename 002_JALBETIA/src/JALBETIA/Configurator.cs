@@ -578,7 +578,8 @@ namespace JALBETIA
         {
             if (reportPath != "")
             {
-                Process.Start(reportPath);
+                // Under Mono a document can't be opened by shell execute; the report stays saved.
+                try { Process.Start(reportPath); } catch (System.ComponentModel.Win32Exception) { }
             }
         }
 
@@ -633,7 +634,11 @@ namespace JALBETIA
             Dictionary<byte, Configuration> result = new Dictionary<byte, Configuration>();
             foreach (var configuration in mDeviceManager.getConfigurations())
             {
-                result.Add(configuration.Key, new Configuration(configuration.Value.modules, Configuration.getDefaultEventGroups(configuration.Value.modules), new byte[] { }));
+                var groups = Configuration.getDefaultEventGroups(configuration.Value.modules);
+                // The compiler keys groups by id, so they are numbered as getConfigurations does.
+                for (var i = 0; i < groups.Count; i++)
+                    groups[i].groupId = i + 1;
+                result.Add(configuration.Key, new Configuration(configuration.Value.modules, groups, new byte[] { }));
             }
             return result;
         }

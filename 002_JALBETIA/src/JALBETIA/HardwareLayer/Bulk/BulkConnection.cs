@@ -1461,7 +1461,7 @@ namespace JALBETIA.HardwareLayer.Bulk
                 // Throws if the MM has no daylight-saving entry; that entry is filled in
                 // readModuleParameters.
                 var summerTime = ((bool)masterModule.specificValues[ConfigItems.MODULE.MM_CONSIDER_DAYLIGHT_SAVING_TIME]) ? strings._ON : "";
-                mHardwareEventReceiver.hardwareEventHappened(
+                mHardwareEventReceiver?.hardwareEventHappened(
                     AuEvents.HardwareEvents.HARDWARE_CLOCK_DESYNCHRONIZED,summerTime, false);
             }
             
@@ -1553,7 +1553,7 @@ namespace JALBETIA.HardwareLayer.Bulk
 
         /// <summary>
         /// The device reply counts whole seconds from the 2009-01-01 base and is returned in ticks.
-        /// uint times int is evaluated as long, so the largest uint value still fits. 86,400 gives
+        /// The multiply is done in long, so the largest uint value still fits. 86,400 gives
         /// 864,000,000,000 ticks, which is 2009-01-02 00:00.
         /// </summary>
         public long readHardwareClock(byte canId)
@@ -1561,7 +1561,7 @@ namespace JALBETIA.HardwareLayer.Bulk
             uint tmp = SendCommand(canId, BulkEnums.BulkCommands.CM_GetTime, 0, 0);
             var basedatetime = new DateTime(2009, 1, 1, 0, 0, 0);
 
-            return tmp*10000000;
+            return tmp*10000000L;
         }
 
         public uint readMaintenanceDate(byte canId)
