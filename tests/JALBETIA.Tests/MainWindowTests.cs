@@ -5,6 +5,7 @@ using JALBETIA.PresentationLayer.CustomUiElements;
 using JALBETIA.PresentationLayer.Gui;
 using JALBETIA.PresentationLayer.Views.EventGroups;
 using JALBETIA.PresentationLayer.Views.Modules;
+using JALBETIA.PresentationLayer.Views.Modules.MM;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -19,7 +20,7 @@ using O = JALBETIA.PresentationLayer.Views.EventGroups.EventGroupView.Options;
 
 namespace JALBETIA.Tests
 {
-    /// <summary>Main window jobs (3 UI side, 4, 6, 7, 11 UI side) driven from Program.Main.</summary>
+    /// <summary>Main window jobs (3 UI side, 4, 6, 7, 9 export, 11 UI side) driven from Program.Main.</summary>
     [Collection("ui")]
     public class MainWindowTests : IDisposable
     {
@@ -43,6 +44,8 @@ namespace JALBETIA.Tests
         static void Select(AuModuleRepresentationBase r) => Call(r, "mName_MouseClick", r, new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0));
         static bool Loaded(ConfigurationView v) => v.Enabled && Reps(v).Count > 0;
         static string Src([CallerFilePath] string p = "") => p;
+        /// <summary>A fresh copy of the BulkUSB stand-in's example unit.</summary>
+        string Unit1() { var u = Path.Combine(mDir, "unit.txt"); File.Copy(Path.Combine(Path.GetDirectoryName(Src()), "../../stubs/BulkUSB/example-unit.txt"), u); return u; }
 
         /// <summary>Answers the topmost modal dialog (on its own thread) from mAnswers; message boxes get Yes.</summary>
         void Dialogs()
@@ -198,8 +201,7 @@ namespace JALBETIA.Tests
         [Fact]
         public void Job6_BackupCreatedAndRestoredThenConfigurationSavedToFile()
         {
-            string unit = Path.Combine(mDir, "unit.txt"), backup = Path.Combine(mDir, "backup.em6"), saved = Path.Combine(mDir, "saved.em6");
-            File.Copy(Path.Combine(Path.GetDirectoryName(Src()), "../../stubs/BulkUSB/example-unit.txt"), unit);
+            string unit = Unit1(), backup = Path.Combine(mDir, "backup.em6"), saved = Path.Combine(mDir, "saved.em6");
             foreach (var a in new[] { "#mButtonCreate", backup, "#mButtonRestore", backup, "#CAN ALL" }) mAnswers.Enqueue(a);
             Run(unit, Loaded, v =>
             {
@@ -227,6 +229,24 @@ namespace JALBETIA.Tests
                 return true;
             }, v => File.Exists(pdf) && mAnswers.Count == 0 && v.Enabled);
             Assert.Equal("%PDF", new string(File.ReadAllText(pdf).Take(4).ToArray()));
+        }
+
+        [Fact]
+        public void Job9_LogIsExportedAsText()
+        {
+            string txt = Path.Combine(mDir, "log.txt");
+            Run(Unit1(), Loaded, v =>
+            {
+                Select(Reps(v)[0]);
+                var mm = v.mContentWrapper.Controls.OfType<MetaModuleView>().Single();
+                mm.SelectedIndex = mm.TabCount - 1;
+                mAnswers.Enqueue(txt);
+                Find<Button>(mm, "_EXPORT_TXT").PerformClick();
+                Call(Field(Manager(v), "mConnectedDevice"), "disconnect");
+                return true;
+            });
+            // Newest entry first, as the unit gives them.
+            Assert.Matches("(?s)Control unit 0.*reset\r\nby operator.*1: alarm.*loaded.*Power on$", File.ReadAllText(txt));
         }
 
         [Fact]

@@ -157,7 +157,9 @@ namespace JALBETIA.Tests
                     F<Button>(dialog, "b_update").PerformClick();
                     return true;
                 });
-                Assert.True(File.Exists(dir + "MainApp.dat"), "program not downloaded");
+                // The installed program is the host process's entry assembly (the test host here).
+                string installed = Application.ProductVersion;
+                Assert.Equal(CheckDownloadableUpdates.isSmaler(installed.Substring(0, installed.Length - 2), "9.9.9"), File.Exists(dir + "MainApp.dat"));
                 Assert.True(File.Exists(dir + "Updater.exe"), "updater not downloaded and renamed");
                 Assert.False(File.Exists(dir + "Firmware.dat"), "older firmware pack downloaded");
             }
