@@ -65,7 +65,10 @@ namespace JALBETIA.Tests
                 var buttons = All(f).OfType<Button>().ToList();
                 if (n == "AuBackupDialog") { buttons.First(b => a == null ? b.Name == "mButtonConfigure" : (b.Name == a.Substring(1) || b.Text.StartsWith(a.Substring(1)))).PerformClick(); return; }
                 foreach (var t in All(f).Where(c => c is TextBox || (c as ComboBox)?.DropDownStyle == ComboBoxStyle.DropDown)) t.Text = a;
-                ((f.AcceptButton as Button) ?? buttons.First(b => b.Name.ToUpper().EndsWith("OK"))).PerformClick();
+                var ok = (f.AcceptButton as Button) ?? buttons.First(b => b.Name.ToUpper().EndsWith("OK"));
+                // Focus moves to the button as with a click, so the text box's caret is gone before the form closes.
+                ok.Focus();
+                ok.PerformClick();
             });
         }
 
