@@ -20,28 +20,7 @@ namespace JALBETIA.PresentationLayer.Dialogs
             Text = typeof(Program).Assembly.GetName().Name;
             ClientSize = new Size(400, 220);
 
-            Controls.Add(new PictureBox()
-            {
-                Image = Properties.Resources.ico_company_logo,
-                SizeMode = PictureBoxSizeMode.Zoom,
-                Location = new Point(20, 20),
-                Size = new Size(360, 80)
-            });
-            Controls.Add(new Label()
-            {
-                Text = typeof(Program).Assembly.GetName().Name,
-                Font = new Font("Microsoft Sans Serif", 14F),
-                TextAlign = ContentAlignment.MiddleCenter,
-                Location = new Point(20, 110),
-                Size = new Size(360, 30)
-            });
-            Controls.Add(new Label()
-            {
-                Text = strings._SOFTWARE_VERSION + " " + typeof(Program).Assembly.GetName().Version,
-                TextAlign = ContentAlignment.MiddleCenter,
-                Location = new Point(20, 145),
-                Size = new Size(360, 20)
-            });
+            SplashScr.addProgramInfo(this, SystemColors.ControlText);
             Button okButton = new Button()
             {
                 Text = strings._OK,

@@ -19,23 +19,32 @@ namespace JALBETIA.PresentationLayer.Dialogs
             BackColor = AuColors.white;
             Size = new Size(400, 200);
 
-            Controls.Add(new PictureBox()
+            addProgramInfo(this, AuColors.primaryColor);
+        }
+
+        /// <summary>
+        /// Adds the logo, the program name in the given colour and the version, as the splash
+        /// screen and the about box show them.
+        /// </summary>
+        internal static void addProgramInfo(Form form, Color nameColor)
+        {
+            form.Controls.Add(new PictureBox()
             {
                 Image = Properties.Resources.ico_company_logo,
                 SizeMode = PictureBoxSizeMode.Zoom,
                 Location = new Point(20, 20),
                 Size = new Size(360, 80)
             });
-            Controls.Add(new Label()
+            form.Controls.Add(new Label()
             {
                 Text = typeof(Program).Assembly.GetName().Name,
                 Font = new Font("Microsoft Sans Serif", 14F),
-                ForeColor = AuColors.primaryColor,
+                ForeColor = nameColor,
                 TextAlign = ContentAlignment.MiddleCenter,
                 Location = new Point(20, 110),
                 Size = new Size(360, 30)
             });
-            Controls.Add(new Label()
+            form.Controls.Add(new Label()
             {
                 Text = strings._SOFTWARE_VERSION + " " + typeof(Program).Assembly.GetName().Version,
                 TextAlign = ContentAlignment.MiddleCenter,

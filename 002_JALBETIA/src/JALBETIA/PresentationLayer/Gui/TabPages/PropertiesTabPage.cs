@@ -10,10 +10,17 @@ namespace JALBETIA.PresentationLayer.Gui.TabPages
     {
         private FlowLayoutPanel mFlowLayoutWrapper;
 
-        public PropertiesTabPage() : base()
+        public PropertiesTabPage() : this("_PROPERTIES")
         {
-            Text = ManagerLayer.Languages.getString("_PROPERTIES");
-            Name = "_PROPERTIES";
+        }
+
+        /// <summary>
+        /// A tab of the same layout under another name key.
+        /// </summary>
+        protected PropertiesTabPage(string name) : base()
+        {
+            Text = ManagerLayer.Languages.getString(name);
+            Name = name;
 
             AutoScroll = true;
             BackColor = secondaryColor;

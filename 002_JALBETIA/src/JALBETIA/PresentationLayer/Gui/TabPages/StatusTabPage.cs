@@ -1,39 +1,12 @@
-using System.Windows.Forms;
-using JALBETIA.PresentationLayer.CustomUiElements;
-
 namespace JALBETIA.PresentationLayer.Gui.TabPages
 {
     /// <summary>
-    /// Tab of a module view with its static data and live readings.
+    /// Tab of a module view with its static data and live readings, laid out as the properties tab.
     /// </summary>
-    public class StatusTabPage : AuTabPage
+    public class StatusTabPage : PropertiesTabPage
     {
-        private FlowLayoutPanel mFlowLayoutWrapper;
-
-        public StatusTabPage() : base()
+        public StatusTabPage() : base("_STATUS")
         {
-            Text = ManagerLayer.Languages.getString("_STATUS");
-            Name = "_STATUS";
-
-            AutoScroll = true;
-            BackColor = secondaryColor;
-
-            mFlowLayoutWrapper = new FlowLayoutPanel();
-            mFlowLayoutWrapper.AutoSize = true;
-            mFlowLayoutWrapper.FlowDirection = FlowDirection.TopDown;
-            Controls.Add(mFlowLayoutWrapper);
-        }
-
-        /// <summary>
-        /// Each group box is named by its key, shown with the translated text and stacked
-        /// top-down in creation order.
-        /// </summary>
-        internal AuFlowLayoutGroupBox getNewFlowLayoutGroupBox(string name, int layoutColumns = 2, int width = 900)
-        {
-            AuFlowLayoutGroupBox groupBox = new AuFlowLayoutGroupBox(ManagerLayer.Languages.getString(name), layoutColumns, width);
-            groupBox.Name = name;
-            mFlowLayoutWrapper.Controls.Add(groupBox);
-            return groupBox;
         }
     }
 }
