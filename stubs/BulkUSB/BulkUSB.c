@@ -9,7 +9,7 @@
 #include <time.h>
 
 #define NCAN 64
-#define NSLOT 67          /* module slots 0..64, 65 = control module, 66 = MM */
+#define NSLOT 67          /* module slots 0..64, 65 = PM, 66 = MM */
 #define CFG_SIZE 32768    /* configuration image: 16384 words */
 #define EE_SIZE 4096
 #define DLS_SIZE 16       /* daylight-saving table, must equal TimeZones.ByteArraySize */
@@ -246,7 +246,8 @@ unsigned int _CM_Info(unsigned int dev, unsigned char can, unsigned char *info)
 {
     Unit *u = unit(can);
     if (!u) return 0;
-    unsigned char *cm = u->nfo[65];
+    unsigned char none[24] = {0}, *cm = none;
+    for (int s = 0; s < NSLOT; s++) if (u->nfo[s][1] == 22) { cm = u->nfo[s]; break; }   /* the CM */
     unsigned short v[9] = {256, 64, cm[20] | cm[21] << 8, cm[22] | cm[23] << 8, can, 0, 0, 0, cm[10] << 8 | cm[11]};
     info[0] = cm[0], info[1] = 0;
     for (int i = 0; i < 9; i++) info[2 + 2 * i] = v[i], info[3 + 2 * i] = v[i] >> 8;

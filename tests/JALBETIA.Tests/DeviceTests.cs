@@ -159,7 +159,7 @@ namespace JALBETIA.Tests
         {
             NewUnit();
             Connect();
-            Assert.Equal(new[] { MT.MM, MT.CM, MT.PM, MT.DM, MT.DM, MT.WM, MT.RM6 }, Modules().Select(x => x.type).ToArray());
+            Assert.Equal(new[] { MT.MM, MT.PM, MT.CM, MT.DM, MT.DM, MT.WM, MT.RM6 }, Modules().Select(x => x.type).ToArray());
             Assert.Equal(new[] { "Fire group 1", "Vent group 1", "Vent group 2", "Vent group 3", "Weather group 1" }, Groups());
             Assert.DoesNotContain(HardwareEvents.HARDWARE_CLOCK_DESYNCHRONIZED, rx.Seen);
         }
@@ -274,8 +274,8 @@ namespace JALBETIA.Tests
             m.stopLiveDataRefresher();
         }
 
-        const string TwoUnits = "own 1\ncan 1\nmodule 65 22 3 1.0.4 12.3.2015 1.2.60 20.5.2016 1\nmodule 0 1 2 1.0.2 12.3.2015 2.1.8 20.5.2016 2\n" +
-            "can 2\nmodule 65 22 3 1.0.4 12.3.2015 1.2.60 20.5.2016 3\nmodule 0 1 2 1.0.2 12.3.2015 2.1.8 20.5.2016 4\n";
+        const string TwoUnits = "own 1\ncan 1\nmodule 65 3 2 1.0.2 12.3.2015 1.3.5 20.5.2016 1\nmodule 0 1 2 1.0.2 12.3.2015 2.1.8 20.5.2016 2\n" +
+            "can 2\nmodule 65 3 2 1.0.2 12.3.2015 1.3.5 20.5.2016 3\nmodule 0 1 2 1.0.2 12.3.2015 2.1.8 20.5.2016 4\n";
 
         [Theory]
         [InlineData(false, new byte[] { 0 }, 0)]

@@ -141,13 +141,16 @@ namespace JALBETIA.Tests
         public void Job3_EveryModuleViewOpensOnAnEmulatedUnit()
         {
             var views = new HashSet<string>();
-            Run(null, Emulate(Unit), Loaded, v =>
+            Run(null, Emulate(Unit.Concat(new[] { MT.CCC }).ToArray()), Loaded, v =>
             {
-                Assert.Equal(Unit.Length + 1, Reps(v).Count);
-                foreach (var r in Reps(v))
+                Assert.Equal(Unit.Length + 2, Reps(v).Count);
+                // A module type without a view class (CCC) shows none; the module clicked after it shows its own.
+                foreach (var r in Reps(v).OrderBy(r => r.moduleController.moduleType != MT.CCC))
                 {
                     Select(r);
-                    views.Add(v.mContentWrapper.Controls.OfType<StandardModuleView>().Single().GetType().Name);
+                    var shown = v.mContentWrapper.Controls.OfType<StandardModuleView>();
+                    if (r.moduleController.moduleType == MT.CCC) Assert.Empty(shown);
+                    else views.Add(shown.Single().GetType().Name);
                 }
                 return true;
             });

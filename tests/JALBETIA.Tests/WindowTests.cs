@@ -208,7 +208,20 @@ namespace JALBETIA.Tests
         public void Job14_RegistrationShowsActivationCodeAndRefusesAKey()
         {
             string serial = new SerialCode().GetVolumeSerial("C"), code = null;
-            RunMain(main => F<Button>(main, "mAuthButton").PerformClick(), () =>
+            ConfigurationView main = null;
+            RunMain(m => F<Button>(main = m, "mAuthButton").PerformClick(), () =>
+            {
+                var dialog = Open("Registration");
+                if (dialog == null) return false;
+                F<Button>(dialog, "cancelButton").PerformClick();
+                return true;
+            }, () =>
+            {
+                // Cancel leaves the main window usable: it opens the dialog again.
+                if (Open("Registration") != null || !main.Enabled) return false;
+                F<Button>(main, "mAuthButton").PerformClick();
+                return true;
+            }, () =>
             {
                 var dialog = Open("Registration");
                 if (dialog == null) return false;
@@ -218,7 +231,7 @@ namespace JALBETIA.Tests
                 Assert.True(F<Label>(dialog, "label4").Visible, "no refusal shown");
                 Assert.Null(Call(dialog, "GetLic"));
                 return true;
-            });
+            }, () => Open("Registration") == null && main.Enabled);
             Assert.Equal(serial + serial.Substring(0, 8), code);
             Assert.Equal(LicenseLevel.View, SerialCode.getLicenseLevel());
         }
@@ -244,45 +257,61 @@ namespace JALBETIA.Tests
             });
         }
 
-        [Fact]
-        public void Job17_PrzModuleStartsWithItsBatteryList()
-        {
-            Run(new[] { "prz" }, DialogResult.OK, () =>
-            {
-                var prz = Open(nameof(PRZModule));
-                if (prz == null) return false;
-                var batteries = F<ComboBox>(prz, "mBatteryCapacityValue");
-                Assert.NotEmpty(batteries.Items);
-                Assert.Equal(Akku.getAllAkkus(), batteries.Items.Cast<Akku>());
-                Assert.Equal(0, batteries.SelectedIndex);
-                return true;
-            });
-        }
-
-        [Fact]
-        public void Job17_MaintenanceModeWithoutLicenceStaysLocked()
+        /// <summary>Runs body with a fresh copy of the BulkUSB stand-in's example unit attached.</summary>
+        static void WithUnit(Action body)
         {
             var unit = Path.Combine(Path.GetTempPath(), "unit-" + Guid.NewGuid().ToString("N") + ".txt");
             File.Copy(Path.Combine(Stubs, "BulkUSB/example-unit.txt"), unit);
             Environment.SetEnvironmentVariable("BULKUSB_UNIT", unit);
-            try
-            {
-                Run(new[] { "maintenance" }, DialogResult.OK, () =>
-                {
-                    var window = Open(nameof(MainenanceMode));
-                    if (window == null) return false;
-                    Assert.False(F<Button>(window, "button1").Enabled || F<Button>(window, "button2").Enabled);
-                    Assert.Equal("#NO_LICENSE", F<Label>(window, "_INFORMATION").Text);
-                    Assert.Null(F<object>(window, "mDevice"));
-                    return true;
-                });
-            }
+            try { body(); }
             finally
             {
                 Environment.SetEnvironmentVariable("BULKUSB_UNIT", null);
                 File.Delete(unit);
                 File.Delete(unit + ".state");
             }
+        }
+
+        [Fact]
+        public void Job17_PrzModuleReadsTheUnitAndSavesItsPmeCount()
+        {
+            WithUnit(() => Run(new[] { "prz" }, DialogResult.OK, () =>
+            {
+                var prz = Open(nameof(PRZModule));
+                if (prz == null) return false;
+                var batteries = F<ComboBox>(prz, "mBatteryCapacityValue");
+                Assert.Equal(Akku.getAllAkkus(), batteries.Items.Cast<Akku>());
+                Assert.Equal(0, batteries.SelectedIndex);
+                var pme = F<NumericUpDown>(prz, "mPmeCount");
+                F<Button>(prz, "mLoadJalbeTiaButton").PerformClick();
+                // Every module but the MM, with its firmware version; the PME count comes from the PM (id 65).
+                var modules = F<ListView>(prz, "mModulesListView").Items.Cast<ListViewItem>();
+                Assert.Equal(new[] { "1.3.5", "1.2.60", "2.1.8", "2.1.8", "1.1.3", "1.0.9" }, modules.Select(i => i.SubItems[1].Text));
+                Assert.Equal(0, pme.Value);
+                pme.Value = 2;
+                F<Button>(prz, "mSaveAndTest").PerformClick();
+                Assert.Equal(6, F<ListView>(prz, "mModulesListView").Items.Count);
+                Assert.Equal(2, pme.Value);
+                F<Button>(prz, "mDefaultSettingsButton").PerformClick();
+                Assert.Equal(0, pme.Value);
+                // Later tests see no unit.
+                Call(F<object>(prz, "mUsbConnection"), "disconnect");
+                return true;
+            }));
+        }
+
+        [Fact]
+        public void Job17_MaintenanceModeWithoutLicenceStaysLocked()
+        {
+            WithUnit(() => Run(new[] { "maintenance" }, DialogResult.OK, () =>
+            {
+                var window = Open(nameof(MainenanceMode));
+                if (window == null) return false;
+                Assert.False(F<Button>(window, "button1").Enabled || F<Button>(window, "button2").Enabled);
+                Assert.Equal("#NO_LICENSE", F<Label>(window, "_INFORMATION").Text);
+                Assert.Null(F<object>(window, "mDevice"));
+                return true;
+            }));
         }
     }
 }

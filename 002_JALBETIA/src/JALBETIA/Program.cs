@@ -1,3 +1,4 @@
+using JALBETIA.ManagerLayer;
 using JALBETIA.PresentationLayer.Dialogs;
 using JALBETIA.Properties;
 using PdfSharp.Fonts;
@@ -30,7 +31,14 @@ namespace JALBETIA
 
             string start = args.Length > 0 ? args[0].ToLowerInvariant() : "";
             if (start == "prz")
+            {
+                // The module and event group registries, as Configurator makes them for the main window.
+                if (ModuleManager.getInstance() == null)
+                    new ModuleManager();
+                if (EventGroupManager.getInstance() == null)
+                    new EventGroupManager();
                 Application.Run(new PRZModule());
+            }
             else if (start == "maintenance")
                 Application.Run(new MainenanceMode());
             else

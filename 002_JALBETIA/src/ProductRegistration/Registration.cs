@@ -229,7 +229,7 @@ namespace ProductRegistration
                 registration.ShowDialog();
                 licContain = registration.GetLic();
                 // GetLic is read before Dispose because the field lives on the disposed instance.
-                // The cancel button also disposes the form itself, which ends ShowDialog.
+                // The cancel button closes the form with DialogResult.Cancel, which ends ShowDialog.
                 registration.Dispose();
                 // Null means the user cancelled, or the dialog closed without storing a licence.
                 // The method returns null to the caller right after requesting the exit.
@@ -364,11 +364,11 @@ namespace ProductRegistration
         }
 
         /// <summary>
-        /// Disposing closes the modal dialog without setting lc, so the caller receives null.
+        /// Closes the modal dialog with Cancel, as a refused key does, without setting lc, so the caller receives null.
         /// </summary>
         private void cancelButtonClick(object sender, EventArgs e)
         {
-            Dispose();
+            DialogResult = DialogResult.Cancel;
         }
 
         /// <summary>

@@ -1928,7 +1928,7 @@ namespace JALBETIA.HardwareLayer.Bulk
                     logStatus(strings._START_WRITING_CAN + " " + configuration.Key);
                 }
                 var ramStream = new MemoryStream();
-                // MODCONF_BEGIN plus ten bytes for each module id 0–65; the control module is id 65.
+                // MODCONF_BEGIN plus ten bytes for each module id 0–65; the PM is id 65.
                 var progv6CFG = new byte[0x2F8];
                 // Indexed by module id. The 66 slots cover ids 0–65; the MM at id 66 is never
                 // stored here.

@@ -91,6 +91,8 @@ namespace JALBETIA.ManagerLayer.Controllers.Modules
                 mView.Dispose();
             mModel = model;
             addView(model.type);
+            if(mView == null)
+                return;
             // The view gets the model's values before the live updater starts.
             mView.setValues(model);
             mView.licenseCheck();
@@ -101,7 +103,7 @@ namespace JALBETIA.ManagerLayer.Controllers.Modules
 
         /// <summary>
         /// CM/SM and DM/DMX share a view class each. An unlisted type returns before initializeUi
-        /// and creates no new view.
+        /// with no view, so no module view is shown.
         /// </summary>
         private void addView(StandardModuleModel.ModuleType type)
         {
@@ -137,6 +139,7 @@ namespace JALBETIA.ManagerLayer.Controllers.Modules
                     mView = new MetaModuleView();
                     break;
                 default:
+                    mView = null;
                     return;
             }
 
