@@ -1,5 +1,6 @@
 using JALBETIA.HardwareLayer;
 using JALBETIA.ManagerLayer;
+using JALBETIA.ManagerLayer.Models.EventGroups;
 using JALBETIA.ManagerLayer.Models.Modules;
 using System;
 using System.Collections.Generic;
@@ -184,6 +185,29 @@ namespace JALBETIA.Tests
             Assert.True(rx.Wait(HardwareEvents.CONTROL_UNIT_FOUND));
             Load(m);
             Assert.Equal(defaults, Groups());
+        }
+
+        [Fact]
+        public void Job6_BackupRestoredAtTheStartKeepsItsTimeGroups()
+        {
+            NewUnit();
+            var m = Connect();
+            var backup = Configs(m);
+            var time = new EventGroupModel.Time("Mornings", 0) { time = 730, action = EventGroupModel.Time.TIME_ACTION.OPEN,
+                timedGroup = backup[0].eventGroups.OfType<EventGroupModel.Vent>().First() };
+            time.affectedDays.Add(DayOfWeek.Monday);
+            backup[0].eventGroups.Add(time);
+            FileManager.saveConfigurations(backup, mUnit + ".em6");
+            // When the unit is found nothing is loaded yet; the backup dialog writes what the file holds.
+            ModuleManager.getInstance().clearAllModules();
+            EventGroupManager.getInstance().clearModels();
+            typeof(AuDeviceManager).GetMethod("writeConfigurations", BindingFlags.NonPublic | BindingFlags.Static)
+                .Invoke(null, new object[] { FileManager.loadConfiguration(mUnit + ".em6"), rx });
+            File.Delete(mUnit + ".em6");
+            Load(m);
+            var back = EventGroupManager.getInstance().eventGroupModels.OfType<EventGroupModel.Time>().Single();
+            Assert.Equal(DayOfWeek.Monday, Assert.Single(back.affectedDays));
+            Assert.Equal(730, back.time);
         }
 
         [Fact]

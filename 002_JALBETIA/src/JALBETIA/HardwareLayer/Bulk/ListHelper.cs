@@ -446,12 +446,13 @@ namespace JALBETIA.HardwareLayer.Bulk
         #region methodsForFarMoreSmall
 
         /// <summary>
-        /// Adds a weekly timer entry to list 1 for each time event group that targets this vent
-        /// group. The entry points at the group's open, close or priority-reset action list.
+        /// Adds a weekly timer entry to list 1 for each time event group of the configuration being
+        /// written that targets this vent group. The entry points at the group's open, close or
+        /// priority-reset action list.
         /// </summary>
-        internal static void AddTimerEvents(MetaVentGroup group, List<EventList> eventlists)
+        internal static void AddTimerEvents(MetaVentGroup group, List<EventList> eventlists, List<EventGroupModel> eventGroups)
         {
-            foreach (EventGroupModel.Time zes in EventGroupManager.getInstance().getAllEventGroupModelsByType(EventGroupController.Type.TIME))
+            foreach (EventGroupModel.Time zes in eventGroups.OfType<EventGroupModel.Time>())
             {
                 if (zes.timedGroup.equals(group.mGroup))
                 {

@@ -92,7 +92,7 @@ namespace JALBETIA.HardwareLayer.Bulk.Compile
                 }
 
                 // Runs last so the timer events see every timer set earlier in this method.
-                ListHelper.AddTimerEvents(group, eventlists);
+                ListHelper.AddTimerEvents(group, eventlists, newConfiguration.eventGroups);
 
             }
         }
