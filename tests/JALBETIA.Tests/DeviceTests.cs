@@ -1,5 +1,7 @@
 using JALBETIA.HardwareLayer;
 using JALBETIA.ManagerLayer;
+using JALBETIA.ManagerLayer.Controllers.EventGroups;
+using JALBETIA.ManagerLayer.Models.Actors;
 using JALBETIA.ManagerLayer.Models.EventGroups;
 using JALBETIA.ManagerLayer.Models.Modules;
 using System;
@@ -185,6 +187,22 @@ namespace JALBETIA.Tests
             Assert.True(rx.Wait(HardwareEvents.CONTROL_UNIT_FOUND));
             Load(m);
             Assert.Equal(defaults, Groups());
+        }
+
+        [Fact]
+        public void Job5_GroupsTheUnitCannotInterpretRaiseTheResetQuestionNotCorruption()
+        {
+            NewUnit();
+            var m = Connect();
+            var c = Configs(m);
+            // A Vent group driving an IDM on a CAN line that is not on the bus: written, it can't be read back into groups.
+            c[0].eventGroups.OfType<EventGroupModel.Vent>().First().actors.Add(new DriveLineActor(StandardModuleModel.getNewModel(MT.IDM, "", 5, 3), EventGroupController.Type.VENT));
+            Assert.True(Dev(m).writeConfigurations(c, false));
+            var image = File.ReadAllBytes(mUnit + ".state");
+            m.loadConfigurationsInThread();
+            Assert.True(rx.Wait(HardwareEvents.EVENTGROUPS_CONVERTION_ERROR));
+            Assert.DoesNotContain(HardwareEvents.CONFIGURATION_CORRUPTED, rx.Seen);
+            Assert.Equal(image, File.ReadAllBytes(mUnit + ".state"));
         }
 
         [Fact]

@@ -1420,11 +1420,19 @@ namespace JALBETIA.HardwareLayer.Bulk
                     logStatus(strings._INTERPRET_EG_FROM_CAN + " " + i);
                     var moduleParameters = readModuleParameters(moduleList[i], (byte) i);
                     var modules = moduleList[i];
-                    fillModules(ref modules, jalbeTiaParameter[i], eventLists[i], moduleParameters, groupTexts[i], i);
                     var tmpeg = new List<EventGroupModel>();
-                    Decompile.SHEV.detectGroups(ref tmpeg, eventLists[i], moduleList, groupTexts[i], i);
-                    Decompile.Vent.detectGroups(ref tmpeg, eventLists[i], moduleList, groupTexts[i], i);
-                    Decompile.Weather.detectGroups(ref tmpeg, eventLists[i], moduleList, groupTexts[i], i);
+                    // What fails here is the interpretation of the lists: the user is offered to reset the groups.
+                    try
+                    {
+                        fillModules(ref modules, jalbeTiaParameter[i], eventLists[i], moduleParameters, groupTexts[i], i);
+                        Decompile.SHEV.detectGroups(ref tmpeg, eventLists[i], moduleList, groupTexts[i], i);
+                        Decompile.Vent.detectGroups(ref tmpeg, eventLists[i], moduleList, groupTexts[i], i);
+                        Decompile.Weather.detectGroups(ref tmpeg, eventLists[i], moduleList, groupTexts[i], i);
+                    }
+                    catch (Exception ex)
+                    {
+                        throw new ConvertToEventGroupsException(strings._EVENT_GROUPS_INTERPRETING_ERROR, ex);
+                    }
                     groupList.Add(i, tmpeg);
                 }
             }
