@@ -163,8 +163,9 @@ static int load_unit(const char *path)
             Log *l = &u->log[u->nlog++];
             int k = 0;
             l->ts = days2009(y, mo, d) * 86400 + h * 3600 + mi * 60 + s;
-            for (char *q = line + n; *q && k < TEXTLEN - 1; q++)   /* "\n" in the text is a line break */
+            for (char *q = line + n; *q && k < TEXTLEN - 2; q++)   /* "\n" in the text is a line break */
                 l->text[k++] = (q[0] == '\\' && q[1] == 'n') ? (q++, '\n') : *q;
+            l->text[k] = '\n';   /* as the unit gives it, each entry ends in its line break */
         }
     }
     fclose(f);

@@ -252,8 +252,8 @@ namespace JALBETIA.Tests
             var d = Dev(m);
             var all = d.readCompleteRTLog(0);
             Assert.Equal(34, all.Count);
-            Assert.EndsWith("Entry 39", all[0]);
-            Assert.EndsWith("reset\r\nby operator", all[30]);
+            Assert.EndsWith("Entry 39\r\n", all[0]);
+            Assert.EndsWith("reset\r\nby operator\r\n", all[30]);
             Assert.Equal(all.Take(26), d.readRTLog(0));
             m.uiEventHappened(UiEvents.USER_PRESSED_CLEAR_LOG_MEMORY, Modules()[0]);
             Form box = null;

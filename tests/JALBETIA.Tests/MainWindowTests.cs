@@ -25,7 +25,7 @@ namespace JALBETIA.Tests
     public class MainWindowTests : IDisposable
     {
         const BindingFlags BF = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
-        /// <summary>Answers for the next dialogs: "#X" clicks button X (name or text) of the backup dialog, other text is typed into the next input dialog.</summary>
+        /// <summary>Answers for the next dialogs: "#X" clicks button X (name or text) of the backup dialog, other text is typed into the next input dialog ("" keeps what it shows).</summary>
         readonly Queue<string> mAnswers = new Queue<string>();
         /// <summary>Type names (message boxes: caption) of the dialogs answered, in order.</summary>
         readonly List<string> mSeen = new List<string>();
@@ -64,7 +64,7 @@ namespace JALBETIA.Tests
                 if (n == "MessageBoxForm") { f.DialogResult = DialogResult.Yes; f.Close(); return; }
                 var buttons = All(f).OfType<Button>().ToList();
                 if (n == "AuBackupDialog") { buttons.First(b => a == null ? b.Name == "mButtonConfigure" : (b.Name == a.Substring(1) || b.Text.StartsWith(a.Substring(1)))).PerformClick(); return; }
-                foreach (var t in All(f).Where(c => c is TextBox || (c as ComboBox)?.DropDownStyle == ComboBoxStyle.DropDown)) t.Text = a;
+                foreach (var t in All(f).Where(c => a != "" && (c is TextBox || (c as ComboBox)?.DropDownStyle == ComboBoxStyle.DropDown))) t.Text = a;
                 var ok = (f.AcceptButton as Button) ?? buttons.First(b => b.Name.ToUpper().EndsWith("OK"));
                 // Focus moves to the button as with a click, so the text box's caret is gone before the form closes.
                 ok.Focus();
@@ -240,19 +240,21 @@ namespace JALBETIA.Tests
         [Fact]
         public void Job9_LogIsExportedAsText()
         {
-            string txt = Path.Combine(mDir, "log.txt");
             Run(Unit1(), Loaded, v =>
             {
                 Select(Reps(v)[0]);
                 var mm = v.mContentWrapper.Controls.OfType<MetaModuleView>().Single();
                 mm.SelectedIndex = mm.TabCount - 1;
-                mAnswers.Enqueue(txt);
+                // The suggested file name is kept.
+                mAnswers.Enqueue("");
                 Find<Button>(mm, "_EXPORT_TXT").PerformClick();
                 Call(Field(Manager(v), "mConnectedDevice"), "disconnect");
                 return true;
             });
-            // Newest entry first, as the unit gives them.
-            Assert.Matches("(?s)Control unit 0.*reset\r\nby operator.*1: alarm.*loaded.*Power on$", File.ReadAllText(txt));
+            string txt = Directory.GetFiles(ProductRegistration.SerialCode.GetMyDocumentsAppFolder(), "LOG Control unit 0 *").Single(), text = File.ReadAllText(txt);
+            File.Delete(txt);
+            // Newest entry first, as the unit gives them, one a line.
+            Assert.Matches("(?s)Control unit 0.*\n[^\n]*  Smoke vent switch 1: reset\r\nby operator\r\n[^\n]*  Smoke vent switch 1: alarm\r\n[^\n]*  Configuration loaded\r\n[^\n]*  Power on\r\n$", text);
         }
 
         [Fact]

@@ -25,7 +25,7 @@ namespace JALBETIA.ManagerLayer
             saveFileDialog.DefaultExt = "TXT";
 
             saveFileDialog.FileName = string.Concat("LOG ", texts[0], " ", texts[1], " ",
-                date.Replace(':', '_'), " - ", diffDate.Replace(':', '_'));
+                date.Replace(':', '_').Replace('/', '_'), " - ", diffDate.Replace(':', '_').Replace('/', '_'));
 
             TextWriter writer = null;
 
