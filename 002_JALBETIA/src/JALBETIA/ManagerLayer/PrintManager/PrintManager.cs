@@ -142,11 +142,17 @@ namespace JALBETIA.ManagerLayer.PrintManager
         {
             var gfx = XGraphics.FromPdfPage(document.AddPage());
 
-            ReportInputView reportInputView = new ReportInputView();
-            if (showInputView)
+            // The input window is made and shown on the UI thread, which owns the open forms, not
+            // on the thread that builds the report.
+            ReportInputView reportInputView = null;
+            Application.OpenForms[0].Invoke((MethodInvoker)delegate
             {
-                reportInputView.ShowDialog();
-            }
+                reportInputView = new ReportInputView();
+                if (showInputView)
+                {
+                    reportInputView.ShowDialog();
+                }
+            });
             XFont font = getFont(FontType.BIG_HEADER);
             drawString(strings._CONFIGURATION, gfx, font, 10, 15, XBrushes.Black, XStringFormats.TopLeft);
             gfx.DrawLine(XPens.Black, 10, 40, 360, 40);
