@@ -155,6 +155,8 @@ namespace JALBETIA.Tests
                     Assert.Equal(new[] { "9.9.9", "1.0.0.0", "0.0.0.0" }, new[] { "l_cnc1", "l_cnc2", "l_cnc3" }.Select(l => F<Label>(dialog, l).Text));
                     Assert.Equal("Firmwarepack " + typeof(JALBETIAFirmware.Resourcen).Assembly.GetName().Version, F<Label>(dialog, "label6").Text);
                     F<Button>(dialog, "b_update").PerformClick();
+                    // The program quits for the restart.
+                    Assert.Null(Open(nameof(ConfigurationView)));
                     return true;
                 });
                 // The installed program is the host process's entry assembly (the test host here).
@@ -162,13 +164,16 @@ namespace JALBETIA.Tests
                 Assert.Equal(CheckDownloadableUpdates.isSmaler(installed.Substring(0, installed.Length - 2), "9.9.9"), File.Exists(dir + "MainApp.dat"));
                 Assert.True(File.Exists(dir + "Updater.exe"), "updater not downloaded and renamed");
                 Assert.False(File.Exists(dir + "Firmware.dat"), "older firmware pack downloaded");
+                // The downloaded updater was started with the program's folder.
+                for (int i = 0; i < 50 && !File.Exists(dir + "Updater.started"); i++) Thread.Sleep(100);
+                Assert.Equal(Path.GetDirectoryName(typeof(Program).Assembly.Location), File.ReadAllText(dir + "Updater.started"));
             }
             finally
             {
                 if (!server.HasExited) server.Kill();
                 server.WaitForExit();
                 Settings["UpdateServer"] = oldServer;
-                foreach (var f in new[] { "MainApp.dat", "Updater.dat", "Updater.exe", "Firmware.dat" }) File.Delete(dir + f);
+                foreach (var f in new[] { "MainApp.dat", "Updater.dat", "Updater.exe", "Updater.started", "Firmware.dat" }) File.Delete(dir + f);
             }
         }
 

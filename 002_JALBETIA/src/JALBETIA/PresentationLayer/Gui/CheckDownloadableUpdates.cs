@@ -343,7 +343,7 @@ namespace JALBETIA.PresentationLayer.Gui
             }
             ProcessStartInfo startInfo = new ProcessStartInfo();
             startInfo.UseShellExecute = true;
-            startInfo.WorkingDirectory = ProductRegistration.SerialCode.GetMyAppDataFolder() + "\\RWAKonfig\\";
+            startInfo.WorkingDirectory = System.IO.Path.Combine(ProductRegistration.SerialCode.GetMyAppDataFolder(), "RWAKonfig") + System.IO.Path.DirectorySeparatorChar;
             startInfo.FileName = startInfo.WorkingDirectory + "\\Updater.exe";
             startInfo.Arguments = "\"" + System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetAssembly(typeof(JALBETIA.Configurator)).Location) + "\"";
 
