@@ -32,12 +32,6 @@ namespace JALBETIA
         /// </summary>
         public Configurator(bool onlyLocal, bool isUnstable, bool gatherLiveData, bool show = true)
         {
-            // The module and event group registries are single instances reached through
-            // getInstance; they are made once, here at the start.
-            if (ModuleManager.getInstance() == null)
-                new ModuleManager();
-            if (EventGroupManager.getInstance() == null)
-                new EventGroupManager();
             mDeviceManager = new AuDeviceManager(onlyLocal, gatherLiveData);
             mDeviceManager.registerAuEventsReceiver(this);
             if (show)

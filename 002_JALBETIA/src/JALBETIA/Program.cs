@@ -29,16 +29,16 @@ namespace JALBETIA
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
 
+            // The module and event group registries are single instances reached through
+            // getInstance; they are made once, here at the start.
+            if (ModuleManager.getInstance() == null)
+                new ModuleManager();
+            if (EventGroupManager.getInstance() == null)
+                new EventGroupManager();
+
             string start = args.Length > 0 ? args[0].ToLowerInvariant() : "";
             if (start == "prz")
-            {
-                // The module and event group registries, as Configurator makes them for the main window.
-                if (ModuleManager.getInstance() == null)
-                    new ModuleManager();
-                if (EventGroupManager.getInstance() == null)
-                    new EventGroupManager();
                 Application.Run(new PRZModule());
-            }
             else if (start == "maintenance")
                 Application.Run(new MainenanceMode());
             else
