@@ -180,29 +180,48 @@ namespace JALBETIA.Tests
             Load(m);
             Assert.Equal(Values(saved[0].modules), Values(Modules(), saved[0].modules));
             Assert.Contains("Stairs", Groups());
+            ResetGroups(Cfg(m));
+            Load(m);
+            Assert.Equal(defaults, Groups());
+        }
+
+        /// <summary>A Configurator without its window, working through m.</summary>
+        static Configurator Cfg(AuDeviceManager m)
+        {
             var c = new Configurator(false, false, false, false);
             typeof(Configurator).GetField("mDeviceManager", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(c, m);
+            return c;
+        }
+
+        /// <summary>Yes to "reset the event groups?": the program's reset path, then the unit's restart.</summary>
+        void ResetGroups(Configurator c)
+        {
             c.uiEventHappened(UiEvents.USER_PRESSED_RESET_EVENTGROUPS, null);
             Assert.True(rx.Wait(HardwareEvents.DEVICE_REBOOTED, 1));
             Assert.True(rx.Wait(HardwareEvents.CONTROL_UNIT_FOUND));
-            Load(m);
-            Assert.Equal(defaults, Groups());
         }
 
         [Fact]
         public void Job5_GroupsTheUnitCannotInterpretRaiseTheResetQuestionNotCorruption()
         {
-            NewUnit();
+            NewUnit(TwoUnits, true);
             var m = Connect();
+            var blank = Groups();
             var c = Configs(m);
-            // A Vent group driving an IDM on a CAN line that is not on the bus: written, it can't be read back into groups.
-            c[0].eventGroups.OfType<EventGroupModel.Vent>().First().actors.Add(new DriveLineActor(StandardModuleModel.getNewModel(MT.IDM, "", 5, 3), EventGroupController.Type.VENT));
+            // Line 1 drives an IDM of line 3, which is off the bus: written, it can't be read back into groups.
+            c[1].eventGroups.OfType<EventGroupModel.Vent>().First().actors.Add(new DriveLineActor(StandardModuleModel.getNewModel(MT.IDM, "", 5, 3), EventGroupController.Type.VENT));
             Assert.True(Dev(m).writeConfigurations(c, false));
             var image = File.ReadAllBytes(mUnit + ".state");
+            var cfg = Cfg(m);
+            Call(cfg, "resetManagers");   // as reloadConfigFromUnit does before every load
             m.loadConfigurationsInThread();
             Assert.True(rx.Wait(HardwareEvents.EVENTGROUPS_CONVERTION_ERROR));
             Assert.DoesNotContain(HardwareEvents.CONFIGURATION_CORRUPTED, rx.Seen);
             Assert.Equal(image, File.ReadAllBytes(mUnit + ".state"));
+            ResetGroups(cfg);
+            Load(m);
+            Assert.DoesNotContain(HardwareEvents.EVENTGROUPS_CONVERTION_ERROR, rx.Seen);
+            Assert.Equal(blank, Groups());
         }
 
         [Fact]

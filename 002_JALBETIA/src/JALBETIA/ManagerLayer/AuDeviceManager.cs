@@ -560,10 +560,17 @@ namespace JALBETIA.ManagerLayer
         internal void loadConfigurations(bool silent = false)
         {
             var configurations = new Dictionary<byte, Configuration>();
+            ConvertToEventGroupsException convertError = null;
             mConnectedDevice.trySemaphoreRelease();
             try
             {
                 configurations = mConnectedDevice.readConfigurations(mOnlyLocal);
+            }
+            // The modules read are registered all the same, so the groups can be reset to defaults.
+            catch (ConvertToEventGroupsException e)
+            {
+                convertError = e;
+                configurations = e.configurations;
             }
             catch (Exception e)
             {
@@ -591,7 +598,9 @@ namespace JALBETIA.ManagerLayer
                     EventGroupManager.getInstance().addEventGroupModels(config.Value.eventGroups);
                 }
             }
-            if (!silent)
+            if (convertError != null)
+                errorHandling(convertError);
+            else if (!silent)
                 eventHappened(AuEvents.HardwareEvents.CONFIGURATION_LOADED, "", mConnectedDevice.isFirmwareOld());
         }
 

@@ -6,6 +6,11 @@ namespace JALBETIA.ManagerLayer
  [Serializable()]
     public class ConvertToEventGroupsException : System.Exception
     {
+        /// <summary>
+        /// What was read from the unit; the ids whose groups could not be interpreted have none.
+        /// </summary>
+        public System.Collections.Generic.Dictionary<byte, JALBETIA.HardwareLayer.Configuration> configurations;
+
         // The basic constructors.
         public ConvertToEventGroupsException() : base() { }
         public ConvertToEventGroupsException(string message) : base(message) { }

@@ -1413,6 +1413,7 @@ namespace JALBETIA.HardwareLayer.Bulk
 
             // Runs only after all ids are read, because group detection receives moduleList for
             // every id, not only id i.
+            Exception interpretingError = null;
             for (int i = canId; i <= earlier; i++)
             {
                 if (!groupList.ContainsKey(i))
@@ -1421,7 +1422,8 @@ namespace JALBETIA.HardwareLayer.Bulk
                     var moduleParameters = readModuleParameters(moduleList[i], (byte) i);
                     var modules = moduleList[i];
                     var tmpeg = new List<EventGroupModel>();
-                    // What fails here is the interpretation of the lists: the user is offered to reset the groups.
+                    // What fails here is the interpretation of the lists: that id gets no groups, the
+                    // others are read on, and the user is offered to reset the groups.
                     try
                     {
                         fillModules(ref modules, jalbeTiaParameter[i], eventLists[i], moduleParameters, groupTexts[i], i);
@@ -1431,7 +1433,8 @@ namespace JALBETIA.HardwareLayer.Bulk
                     }
                     catch (Exception ex)
                     {
-                        throw new ConvertToEventGroupsException(strings._EVENT_GROUPS_INTERPRETING_ERROR, ex);
+                        interpretingError = interpretingError ?? ex;
+                        tmpeg = new List<EventGroupModel>();
                     }
                     groupList.Add(i, tmpeg);
                 }
@@ -1444,6 +1447,8 @@ namespace JALBETIA.HardwareLayer.Bulk
                 ret.Add((byte)i, new Configuration(moduleList[i], groupList[i], jalbeTiaParameter[i]));
                 logStatus(strings._FINISHING_CONFIG_CAN + " " + i);
             }
+            if (interpretingError != null)
+                throw new ConvertToEventGroupsException(strings._EVENT_GROUPS_INTERPRETING_ERROR, interpretingError) { configurations = ret };
 
             // Index 0 is the MM, which gatherModules always adds first.
             var masterModule = moduleList[getCanId()][0];
