@@ -315,7 +315,16 @@ namespace JALBETIA.ManagerLayer
 
                         stopLiveDataRefresher();
 
-                        mConnectedDevice.firmwareUpdate(module1.canId, module1.id, module1.type);
+                        try
+                        {
+                            mConnectedDevice.firmwareUpdate(module1.canId, module1.id, module1.type);
+                        }
+                        catch (Exception e)
+                        {
+                            startLiveDataRefresher();
+                            hardwareEventHappened(AuEvents.HardwareEvents.FIRMWARE_UPDATE_CANCLED, e.Message);
+                            return;
+                        }
                     }
                     hardwareEventHappened(AuEvents.HardwareEvents.FIRMWARE_UPDATE_FINISHED, strings._FIRMWARE_UPDATE_FINISHED);
                     break;
@@ -333,7 +342,16 @@ namespace JALBETIA.ManagerLayer
                                     foreach (var module in config.Value.modules)
                                     {
                                         if (module.type == module2.type)
-                                            mConnectedDevice.firmwareUpdate(module.canId, module.id, module.type);
+                                            try
+                                            {
+                                                mConnectedDevice.firmwareUpdate(module.canId, module.id, module.type);
+                                            }
+                                            catch (Exception e)
+                                            {
+                                                startLiveDataRefresher();
+                                                hardwareEventHappened(AuEvents.HardwareEvents.FIRMWARE_UPDATE_CANCLED, e.Message);
+                                                return;
+                                            }
                                     }
                                 }
                             }

@@ -222,7 +222,15 @@ namespace JALBETIA.HardwareLayer.Bulk
             _pool.WaitOne();
             if (getConnectionState() != BulkEnums.USBConnectionStates.Connection_OK)
             {
-                internalReconnect(DeviceNr);
+                try
+                {
+                    internalReconnect(DeviceNr);
+                }
+                catch
+                {
+                    _pool.Release();
+                    throw;
+                }
             }
 
             uint ret = _MBM_FC03(DeviceNr, CanId, (byte)IomId, 0x65);
@@ -507,6 +515,7 @@ namespace JALBETIA.HardwareLayer.Bulk
                     tmp = (BulkEnums.CMINFO) Marshal.PtrToStructure(buf, typeof (BulkEnums.CMINFO));
                     Marshal.FreeHGlobal(buf);
                     status = USBBULK_Status();
+                    trycount++;
                 }
                 catch (Exception ex)
                 {
@@ -1244,7 +1253,15 @@ namespace JALBETIA.HardwareLayer.Bulk
             _pool.WaitOne();
             if (getConnectionState() != BulkEnums.USBConnectionStates.Connection_OK)
             {
-                internalReconnect(DeviceNr);
+                try
+                {
+                    internalReconnect(DeviceNr);
+                }
+                catch
+                {
+                    _pool.Release();
+                    throw;
+                }
             }
             uint tmp = _MBM_FC04(DeviceNr, CanId, IomId, address);
             if (USBBULK_Status() == STATUS_ERROR)
@@ -1264,12 +1281,12 @@ namespace JALBETIA.HardwareLayer.Bulk
         {
             _pool.WaitOne();
             // Die Kommunikation (USB Datenaustausch) ist unterbrochen. Alle Tasks werden gestoppt.
-            if (getConnectionState() != BulkEnums.USBConnectionStates.Connection_OK)
-            {
-                internalReconnect(DeviceNr);
-            }
             try
             {
+                if (getConnectionState() != BulkEnums.USBConnectionStates.Connection_OK)
+                {
+                    internalReconnect(DeviceNr);
+                }
                 var arr = new byte[128];
                 IntPtr dataArray = _MBM_FC20(DeviceNr, CanId, (byte) IomId, (byte) type, (ushort) recNr);
                 if (dataArray == IntPtr.Zero)
@@ -1491,12 +1508,12 @@ namespace JALBETIA.HardwareLayer.Bulk
             var arr = new byte[TimeZones.ByteArraySize];
             var status = 0;
             // Die Kommunikation (USB Datenaustausch) ist unterbrochen. Alle Tasks werden gestoppt.
-            if (getConnectionState() != BulkEnums.USBConnectionStates.Connection_OK)
-            {
-                internalReconnect(DeviceNr);
-            }
             try
             {
+                if (getConnectionState() != BulkEnums.USBConnectionStates.Connection_OK)
+                {
+                    internalReconnect(DeviceNr);
+                }
                 IntPtr dataArray = Marshal.AllocHGlobal(TimeZones.ByteArraySize);
                 // A return of 0 is taken as a dropped link: one reconnect and one repeat, whose
                 // result is not checked again.
@@ -1626,12 +1643,12 @@ namespace JALBETIA.HardwareLayer.Bulk
         {
             _pool.WaitOne();
             // Die Kommunikation (USB Datenaustausch) ist unterbrochen. Alle Tasks werden gestoppt.
-            if (getConnectionState() != BulkEnums.USBConnectionStates.Connection_OK)
-            {
-                internalReconnect(DeviceNr);
-            }
             try
             {
+                if (getConnectionState() != BulkEnums.USBConnectionStates.Connection_OK)
+                {
+                    internalReconnect(DeviceNr);
+                }
                 uint timestamp = 0;
                 IntPtr intPtr = _ReadString(DeviceNr, CanId, ref timestamp);
                 if (intPtr == IntPtr.Zero)
@@ -1811,12 +1828,12 @@ namespace JALBETIA.HardwareLayer.Bulk
             int status = 0;
             _pool.WaitOne();
             // Die Kommunikation (USB Datenaustausch) ist unterbrochen. Alle Tasks werden gestoppt.
-            if (getConnectionState() != BulkEnums.USBConnectionStates.Connection_OK)
-            {
-                internalReconnect(DeviceNr);
-            }
             try
             {
+                if (getConnectionState() != BulkEnums.USBConnectionStates.Connection_OK)
+                {
+                    internalReconnect(DeviceNr);
+                }
                 IntPtr dataArray = Marshal.AllocHGlobal(LargeTransferSize);
                 Marshal.Copy(arr, 0, dataArray, LargeTransferSize);
                 retval = _WriteEE_L(DeviceNr, CanId, address, dataArray);
@@ -1857,12 +1874,12 @@ namespace JALBETIA.HardwareLayer.Bulk
             int status = 0;
             _pool.WaitOne();
             // Die Kommunikation (USB Datenaustausch) ist unterbrochen. Alle Tasks werden gestoppt.
-            if (getConnectionState() != BulkEnums.USBConnectionStates.Connection_OK)
-            {
-                internalReconnect(DeviceNr);
-            }
             try
             {
+                if (getConnectionState() != BulkEnums.USBConnectionStates.Connection_OK)
+                {
+                    internalReconnect(DeviceNr);
+                }
                 IntPtr dataArray = Marshal.AllocHGlobal(LargeTransferSize);
                 Marshal.Copy(arr, 0, dataArray, LargeTransferSize);
                 retval = _Write32Konfig_L(DeviceNr, CanId, address, dataArray);
@@ -2107,12 +2124,12 @@ namespace JALBETIA.HardwareLayer.Bulk
             int status = 0;
             _pool.WaitOne();
             // Die Kommunikation (USB Datenaustausch) ist unterbrochen. Alle Tasks werden gestoppt.
-            if (getConnectionState() != BulkEnums.USBConnectionStates.Connection_OK)
-            {
-                internalReconnect(DeviceNr);
-            }
             try
             {
+                if (getConnectionState() != BulkEnums.USBConnectionStates.Connection_OK)
+                {
+                    internalReconnect(DeviceNr);
+                }
                 IntPtr dataArray = Marshal.AllocHGlobal(LargeTransferSize);
                 Marshal.Copy(tzs.GetBytes(), 0, dataArray, TimeZones.ByteArraySize);
                 retval = _WriteDLS_L(DeviceNr, CanId, dataArray);
@@ -2732,7 +2749,15 @@ namespace JALBETIA.HardwareLayer.Bulk
             // Die Kommunikation (USB Datenaustausch) ist unterbrochen. Alle Tasks werden gestoppt.
             if (getConnectionState() != BulkEnums.USBConnectionStates.Connection_OK)
             {
-                internalReconnect(DeviceNr);
+                try
+                {
+                    internalReconnect(DeviceNr);
+                }
+                catch
+                {
+                    _pool.Release();
+                    throw;
+                }
             }
             uint tmp = _CANInfo(DeviceNr);
             _pool.Release();
@@ -2745,12 +2770,12 @@ namespace JALBETIA.HardwareLayer.Bulk
             var arr = new byte[LargeTransferSize];
             var status = 0;
             // Die Kommunikation (USB Datenaustausch) ist unterbrochen. Alle Tasks werden gestoppt.
-            if (getConnectionState() != BulkEnums.USBConnectionStates.Connection_OK)
-            {
-                internalReconnect(DeviceNr);
-            }
             try
             {
+                if (getConnectionState() != BulkEnums.USBConnectionStates.Connection_OK)
+                {
+                    internalReconnect(DeviceNr);
+                }
                 IntPtr dataArray = Marshal.AllocHGlobal(LargeTransferSize);
                 if (_Read32Konfig_L(DeviceNr, CanId, address, dataArray) == 0)
                 {
@@ -2874,7 +2899,15 @@ namespace JALBETIA.HardwareLayer.Bulk
             // Die Kommunikation (USB Datenaustausch) ist unterbrochen. Alle Tasks werden gestoppt.
             if (getConnectionState() != BulkEnums.USBConnectionStates.Connection_OK)
             {
-                internalReconnect(DeviceNr);
+                try
+                {
+                    internalReconnect(DeviceNr);
+                }
+                catch
+                {
+                    _pool.Release();
+                    throw;
+                }
             }
             BulkEnums.NFO tmp;
             var status = 0;
@@ -2998,12 +3031,12 @@ namespace JALBETIA.HardwareLayer.Bulk
         {
             _pool.WaitOne();
             // Die Kommunikation (USB Datenaustausch) ist unterbrochen. Alle Tasks werden gestoppt.
-            if (getConnectionState() != BulkEnums.USBConnectionStates.Connection_OK)
-            {
-                internalReconnect(DeviceNr);
-            }
             try
             {
+                if (getConnectionState() != BulkEnums.USBConnectionStates.Connection_OK)
+                {
+                    internalReconnect(DeviceNr);
+                }
                 uint timestamp = 0;
                 IntPtr intPtr = _ReadStringv2(DeviceNr, CanId, (byte) com, ref timestamp);
                 if (intPtr == IntPtr.Zero)
@@ -3147,10 +3180,9 @@ namespace JALBETIA.HardwareLayer.Bulk
             string hwVersion = nfo.HwVer.ToString();
             if (model.type == StandardModuleModel.ModuleType.CM)
             {
-                // This is a string comparison, not a numeric one: "1.2.9" counts as newer than
-                // "1.2.55", and "1.10.0" counts as older. The flag is only ever set, never
-                // cleared.
-                if (tVer.CompareTo("1.2.55") < 0)
+                // The parts are compared as numbers: "1.2.9" counts as older than "1.2.55", and
+                // "1.10.0" counts as newer. The flag is only ever set, never cleared.
+                if (new Version(tVer).CompareTo(new Version(1, 2, 55)) < 0)
                 {
                     mIsOldVersion = true;
                 }
@@ -3169,8 +3201,9 @@ namespace JALBETIA.HardwareLayer.Bulk
         }
 
         /// <summary>
-        /// Each phase runs in its own try with an empty catch. An exception ends that phase
-        /// silently, and the next phase and the closing record 2048 still run.
+        /// Each phase runs in its own try. An exception in the flash phase restores the timeout and
+        /// the Modbus thread and is passed on; one in the EEPROM phase ends that phase silently, and
+        /// the closing record 2048 still runs.
         /// </summary>
         private void updateNewModules(Stream flash, Stream eeprom, byte[] arr, byte canId, byte moduleId, StandardModuleModel.ModuleType ty, ProgressBar progressBar = null)
         {
@@ -3265,6 +3298,9 @@ namespace JALBETIA.HardwareLayer.Bulk
 
             catch
             {
+                SetTimeout(DefTimeout);
+                SendCommand(canId, BulkEnums.BulkCommands.MBM_ThreadGo, 0, 0);
+                throw;
             }
 
             #endregion FLASH
@@ -3449,6 +3485,9 @@ namespace JALBETIA.HardwareLayer.Bulk
 
             catch
             {
+                SetTimeout(DefTimeout);
+                SendCommand(canId, BulkEnums.BulkCommands.MBM_ThreadGo, 0, 0);
+                throw;
             }
 
             #endregion FLASH
