@@ -57,12 +57,11 @@ namespace JALBETIA.HardwareLayer.Bulk.Compile
             foreach (KeyValuePair<byte, Configuration> item in configurations)
             {
                 // Every configuration is scanned, but the match is against groupSensors, which
-                // hold local ids as plain values. A remote module whose plain id equals a local
-                // group sensor id also matches.
+                // hold local ids as plain values. Remote modules are matched by their global id.
                 foreach (StandardModuleModel module in item.Value.modules)
                 {
                     // Check if Module belongs to group 
-                    if (groupSensors.Contains((ushort)module.id))
+                    if (groupSensors.Contains((module.canId == localCanId) ? (ushort)module.id : (ushort)((module.canId << 8) + module.id)))
                     {
                         // Check if CM or SM
                         if (module.type == StandardModuleModel.ModuleType.CM || module.type == StandardModuleModel.ModuleType.SM)
@@ -443,14 +442,16 @@ namespace JALBETIA.HardwareLayer.Bulk.Compile
                     {
                         List<ushort> wtchrs = smoke.getSensorsIdsByModuleTypeGlobalized(StandardModuleModel.ModuleType.CM, StandardModuleModel.ModuleType.SM);
 
-                        // A group matches when its id list holds this module's global id for that
-                        // unit's key, e.g. key 2 and id 7 give 0x0207.
-                        if (ListHelper.getAllIds(smoke).Contains((ushort)((item.Key << 8) + sensor.id)))
+                        // A group matches when its id list holds this module's global id, built
+                        // from the local canId, e.g. canId 2 and id 7 give 0x0207.
+                        if (ListHelper.getAllIds(smoke).Contains((ushort)((localCanId << 8) + sensor.id)))
                         {
                             foreach (ushort w in wtchrs)
                             {
-                                if (!watchers.Contains(w))
-                                    watchers.Add(w);
+                                // Local watchers are kept by low byte, as in cmsmReleais.
+                                ushort lw = (w >> 8 == localCanId) ? (ushort)(w & 255) : w;
+                                if (!watchers.Contains(lw))
+                                    watchers.Add(lw);
                             }
                         }
                     }
@@ -1126,9 +1127,9 @@ namespace JALBETIA.HardwareLayer.Bulk.Compile
                 orignalSMDM = ListHelper.getEventListByIndex(dmSM.GetEreignisListe()[0], eventlists).tryGet1stFktEintrag(Models.Entry.Functions.SM_STOERUNG);
                 plausStoer = ListHelper.getEventListByIndex(dmSM.GetEreignisListe()[1], eventlists).tryGet1stFktEintrag(Models.Entry.Functions.SM_STOERUNG);
 
-                plausStoerRelais = ListHelper.getEventListByIndex(dmSM.GetEreignisListe()[0], eventlists).getOrCreateFirstFoundEntryByFunction(Models.Entry.Functions.CSM_MELDERELAIS);
+                plausStoerRelais = ListHelper.getEventListByIndex(dmSM.GetEreignisListe()[1], eventlists).getOrCreateFirstFoundEntryByFunction(Models.Entry.Functions.CSM_MELDERELAIS);
 
-                orignalSMRelais = ListHelper.getEventListByIndex(dmSM.GetEreignisListe()[1], eventlists).getOrCreateFirstFoundEntryByFunction(Models.Entry.Functions.CSM_MELDERELAIS);
+                orignalSMRelais = ListHelper.getEventListByIndex(dmSM.GetEreignisListe()[0], eventlists).getOrCreateFirstFoundEntryByFunction(Models.Entry.Functions.CSM_MELDERELAIS);
 
             }
             else
