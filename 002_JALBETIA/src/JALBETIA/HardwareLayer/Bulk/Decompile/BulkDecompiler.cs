@@ -68,7 +68,7 @@ namespace JALBETIA.HardwareLayer.Bulk.Decompile
             // aktuelle Ausleseposition im Flashstream zwischenspeichern
             long akt_stream_pos = mem.Position;
 
-            do
+            while (readlists != konf_listscount)
             {
                 if (mem.Length >= (akt_konf_pos + (sizeof(UInt32))))
                 {
@@ -87,7 +87,7 @@ namespace JALBETIA.HardwareLayer.Bulk.Decompile
                 {
                     break;
                 }
-            } while (readlists != konf_listscount);
+            }
 
             // aktuelle Ausleseposition im Flashstream wieder zurücksetzen
             mem.Seek(akt_stream_pos, SeekOrigin.Begin);
