@@ -251,7 +251,7 @@ namespace JALBETIA.HardwareLayer.Bulk.Decompile
                                 sh.isCanResetAlarm = false;
                             }
 
-                            else if (ereignisTyp1Id1Set.ContriansFkt(Entry.Functions.DM_RWA_NOTAUF) || ereignisTyp1Id1Set.ContriansFkt(Entry.Functions.DM_RWA_NOTZU) || ereignisTyp1Id1Set.ContriansFkt(Entry.Functions.DM_RESET_ALARMSTATE))
+                            else if (ereignisTyp1Id1Reset.ContriansFkt(Entry.Functions.DM_RWA_NOTAUF) || ereignisTyp1Id1Reset.ContriansFkt(Entry.Functions.DM_RWA_NOTZU) || ereignisTyp1Id1Reset.ContriansFkt(Entry.Functions.DM_RESET_ALARMSTATE))
                             {
                                 // The close entry is preferred in the reset list. Only if it is
                                 // missing is an open entry used, and an open entry on reset marks
@@ -385,8 +385,8 @@ namespace JALBETIA.HardwareLayer.Bulk.Decompile
                             {
                                 string temp = null;
 
-                                // Without a numbered text, the fallback key is built from a
-                                // running count of groups found so far, not from the group number.
+                                // Without a numbered text, the first fallback key is built from a
+                                // running count of groups found so far, the second from the group number.
                                 // The parts are split at " ||| ", and only the first two are used.
                                 if (groupTexts.ContainsKey("B" + SpareGroup))
                                 {
@@ -394,7 +394,7 @@ namespace JALBETIA.HardwareLayer.Bulk.Decompile
                                 }
                                 else if (groupTexts.ContainsKey("ÜB" + group_id))
                                 {
-                                    temp = groupTexts["ÜB" + SpareGroup] as string;
+                                    temp = groupTexts["ÜB" + group_id] as string;
                                 }
 
                                 if (temp != null)
