@@ -72,6 +72,8 @@ namespace JALBETIA.HardwareLayer.Bulk.Decompile
                     {
                         newVentGroup.mGroup.addSensor(sa);
                     }
+                    // the helpers above removed entries of this list; re-align x with quelle
+                    x = er.getEntries().IndexOf(quelle);
 
                     // CheckforSchliessfolge
                     if (CheckforSchliessfolge(ListHelper.getEventListByIndex(quelle.GetEreignisListe()[0], eventLists), eventLists))
@@ -166,7 +168,8 @@ namespace JALBETIA.HardwareLayer.Bulk.Decompile
 
                     // STOP
                     actionList = ListHelper.getEventListByIndex(events.GetEreignisListe()[2], eventLists);
-                    newVentGroup.mActionListStopIndex = (ushort)actionList.GetIndex();
+                    if (actionList != null)
+                        newVentGroup.mActionListStopIndex = (ushort)actionList.GetIndex();
 
                     Entry stopDm = null, stopIdm = null;
                     if (actionList != null)
@@ -177,12 +180,12 @@ namespace JALBETIA.HardwareLayer.Bulk.Decompile
                         actionList.RemoveEintrag(stopIdm);
                     }
 
-                    // With no DM entries, the IDM entries stand in as the drives. The whole actor
-                    // block below still needs a stop DM entry, or the group is not added.
+                    // With no DM entries, the IDM entries stand in as the drives and the stop entry.
                     if(openDm == null && closeDm == null)
                     {
                         openDm = openIdm;
                         closeDm = closeIdm;
+                        if (stopDm == null) stopDm = stopIdm;
                     }
                     #endregion
 
@@ -191,8 +194,8 @@ namespace JALBETIA.HardwareLayer.Bulk.Decompile
 
                     if (openDm != null || closeDm != null)
                     {
-                        // A group is only added when its stop list holds a DM entry. Groups
-                        // without one are dropped together with their timed events.
+                        // A group is only added when its stop list holds a DM entry or a stand-in
+                        // IDM entry. Groups without one are dropped together with their timed events.
                         if (stopDm != null)
                         {
                             ushort[] openDrives = (ushort[])openDm?.GetParam(2).GetValue();
@@ -588,9 +591,10 @@ namespace JALBETIA.HardwareLayer.Bulk.Decompile
                         rate[0] = (byte)(ushort)rea2.GetParams()[0].GetValue();
                         rate[1] = (byte)(ushort)rea2.GetParams()[1].GetValue();
                     }
-                    // Removing an entry shifts later entries down while x still advances, so the
-                    // entry right after a removed one is not checked in this pass.
+                    // Removing an entry shifts later entries down, so x steps back to check the
+                    // entry that moved into its place.
                     er.RemoveEintrag(rea);
+                    x--;
                 }
             }
             return rate;
@@ -647,9 +651,10 @@ namespace JALBETIA.HardwareLayer.Bulk.Decompile
                             }
                         }
                     }
-                    // The same index shift after removal applies here. The sensor's module line is
+                    // The same index step-back after removal applies here. The sensor's module line is
                     // decoded like drive words, with high byte 0 meaning the local line.
                     er.RemoveEintrag(rea);
+                    x--;
                 }
             }
 
