@@ -121,7 +121,7 @@ namespace JALBETIA.HardwareLayer.Bulk.Decompile
 
                         ListHelper.extractSignalRelais(weatherGroup, eventList1, modules, localCanId, ManagerLayer.Controllers.EventGroups.EventGroupController.Type.WEATHER);
                     }
-                    else if ((ushort)entry.GetParam(0).GetValue() == 128 && !hasGroupId((ushort[])entry.GetParam(1).GetValue()) && entry1.GetFunktionAsInt() == (int)Entry.Functions.PFAD_START)
+                    else if ((ushort)entry.GetParam(0).GetValue() == 128 && !hasGroupId((ushort[])entry.GetParam(1).GetValue()) && entry1 != null && entry1.GetFunktionAsInt() == (int)Entry.Functions.PFAD_START)
                     {
                         weatherGroup = new EventGroupModel.Weather("");
 
