@@ -392,7 +392,7 @@ namespace JALBETIA.HardwareLayer.Bulk
             // entries must not be reordered or inserted before these four.
             allDMList.addEntry(new Entry(Functions.DM_E_KEY_B, new List<Parameter> { new Parameter(ParamTypeEnum.U16List, listofRelaisOnForMK2.ToArray()) }, new ushort[] { (ushort)allMK1Recycling.GetIndex(), 0, (ushort)allMK1NRecycling.GetIndex(), 0 }));
             allDMList.addEntry(new Entry(Functions.DM_E_KEY_B, new List<Parameter> { new Parameter(ParamTypeEnum.U16List, listofRelaisOffForMK1.ToArray()) }, new ushort[] { 0, (ushort)allMK2Recycling.GetIndex(), 0, (ushort)allMK2NRecycling.GetIndex() }));
-            allDMList.addEntry(new Entry(Functions.DM_E_KEY_B, new List<Parameter> { new Parameter(ParamTypeEnum.U16List, listofRelaisOffForMK2.ToArray()) }, new ushort[] { (ushort)allMK1Recycling.GetIndex(), 0, (ushort)allMK2NRecycling.GetIndex(), 0 }));
+            allDMList.addEntry(new Entry(Functions.DM_E_KEY_B, new List<Parameter> { new Parameter(ParamTypeEnum.U16List, listofRelaisOffForMK2.ToArray()) }, new ushort[] { (ushort)allMK2Recycling.GetIndex(), 0, (ushort)allMK2NRecycling.GetIndex(), 0 }));
             allDMList.addEntry(new Entry(Functions.DM_E_KEY_B, new List<Parameter> { new Parameter(ParamTypeEnum.U16List, listofRelaisOnForMK1.ToArray()) }, new ushort[] { 0, (ushort)allMK1Recycling.GetIndex(), 0, (ushort)allMK1NRecycling.GetIndex() }));
 
             //now for these relais the previos notifications are inserted
