@@ -96,8 +96,8 @@ namespace JALBETIA.HardwareLayer.Bulk.Models
                 if(tempCount == 0)
                 {
                     val = new UInt16[0];
-                    // This return skips the seek back, so a reference to an empty list leaves the
-                    // stream at the referenced location.
+                    // A followed reference to an empty list still returns to the reading position.
+                    if (pos > 0) str.Seek(pos, SeekOrigin.Begin);
                     return; 
                 }
                 UInt16[] ret = new UInt16[tempCount];
@@ -177,6 +177,7 @@ namespace JALBETIA.HardwareLayer.Bulk.Models
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
