@@ -89,6 +89,7 @@ namespace JALBETIA.ManagerLayer.Controllers.Modules
         {
             if(mView != null)
                 mView.Dispose();
+            mView = null;
             mModel = model;
             addView(model.type);
             if(mView == null)
