@@ -206,9 +206,9 @@ namespace JALBETIA.ManagerLayer
             // Wir brauchen nur eine SUperEventGroup, wenn mehr als ein Modul angebunden ist.
             IDictionary<byte, List<StandardModuleModel>> allMods =
                 ModuleManager.getInstance().getAllModsFromType(StandardModuleModel.ModuleType.MM);
-            // allMods holds every CAN id, empty ones too, so Count > 1 counts registered units,
-            // not units that actually have an MM module.
-            if (type != EventGroupController.Type.TIME && allMods.Count > 1)
+            // allMods holds every CAN id, empty ones too, so only units that actually have an
+            // MM module are counted.
+            if (type != EventGroupController.Type.TIME && allMods.Count(e => e.Value.Count > 0) > 1)
             {
                 resultList.Add(new SuperEventGroupContainer(type,
                     allMods.Keys.Where<byte>(e => true).ToList<byte>(), type.ToString(),
