@@ -61,6 +61,8 @@ namespace JALBETIA.ManagerLayer.Models.Modules
         // operators    
         public static bool operator == (Akku akku1, Akku akku2)
         {
+            if (object.ReferenceEquals(akku1, akku2)) return true;
+            if (object.ReferenceEquals(akku1, null) || object.ReferenceEquals(akku2, null)) return false;
             if (akku1.GetLR1KonstSt() != akku2.GetLR1KonstSt() ) return false;
             if (akku1.GetLR2KonstSt() != akku2.GetLR2KonstSt()) return false;
             if (akku1.GetDauer() != akku2.GetDauer()) return false;
@@ -69,6 +71,8 @@ namespace JALBETIA.ManagerLayer.Models.Modules
 
         public static bool operator != (Akku akku1, Akku akku2)
         {
+            if (object.ReferenceEquals(akku1, akku2)) return false;
+            if (object.ReferenceEquals(akku1, null) || object.ReferenceEquals(akku2, null)) return true;
             if (akku1.GetLR1KonstSt()!=akku2.GetLR1KonstSt()) return true;
             if (akku1.GetLR2KonstSt() != akku2.GetLR2KonstSt()) return true;
             if (akku1.GetDauer() != akku2.GetDauer()) return true;            
@@ -92,7 +96,7 @@ namespace JALBETIA.ManagerLayer.Models.Modules
         // overrides
         public override int GetHashCode()
         {
-            return this.name.GetHashCode();
+            return this.laderegler_konstantstrom1 ^ (this.laderegler_konstantstrom2 << 10) ^ (this.dauer << 20);
         }
         
         public override bool Equals(object other)
