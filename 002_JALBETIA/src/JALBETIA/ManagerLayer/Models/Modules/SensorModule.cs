@@ -54,6 +54,7 @@ namespace JALBETIA.ManagerLayer.Models.Modules
       mSensors.Add(new SmokeDetectorSensor(this, 2));
       mSensors.Add(new VentSwitchSensor(this, VentSwitchSensor.Function.OPEN, VentSwitchSensor.ButtonType.EXTERNAL));
 
+      if (liveData == null)
       mLiveValues = new Dictionary<string, Dictionary<ConfigItems.MODULE, dynamic>>
       {
         {
@@ -111,7 +112,8 @@ namespace JALBETIA.ManagerLayer.Models.Modules
             if (((SmokeDetectorSensor) sensor).lineId == smokeDetectorId)
               return sensor;
           }
-          else if (sensor is BreakingGlassUnitCloseSensor)
+          else if (sensor is BreakingGlassUnitCloseSensor || sensor is BreakingGlassUnitOpenSensor ||
+                   sensor is VentSwitchSensor)
             return sensor;
         }
       }
