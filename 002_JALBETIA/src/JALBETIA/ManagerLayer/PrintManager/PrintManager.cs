@@ -441,6 +441,15 @@ namespace JALBETIA.ManagerLayer.PrintManager
             }
         }
 
+        private static void keepBlockOnPage(String text, ref XGraphics gfx, ref int currentY, PdfDocument document, int availabeWith)
+        {
+            int lines = (int)Math.Ceiling((float)text.Length / (int)(availabeWith * 0.3));
+            if (lines > 1 && currentY + lines * 15 > 800)
+            {
+                increaseY(ref gfx, ref currentY, document, 801 - currentY);
+            }
+        }
+
         /// <summary>
         /// When the progress state is a string, it is passed to the status display as a completed
         /// step. Any other state disposes the status display and sets isFinished.
@@ -719,6 +728,7 @@ namespace JALBETIA.ManagerLayer.PrintManager
                 increaseY(ref gfx, ref currentY, document);
                 drawString(strings._DESCRIPTION + ":", gfx, font, 10, currentY, XBrushes.Black, XStringFormats.TopLeft);
                 increaseY(ref gfx, ref currentY, document);
+                keepBlockOnPage(model.description, ref gfx, ref currentY, document, 550);
                 drawString(model.description, gfx, font, 10, ref currentY, XBrushes.Black, XStringFormats.TopLeft, 550);
             }
         }
@@ -789,6 +799,7 @@ namespace JALBETIA.ManagerLayer.PrintManager
             foreach (KeyValuePair<ConfigItems.MODULE, String> item in longStringItems)
             {
                 increaseY(ref gfx, ref currentY, document);
+                keepBlockOnPage(item.Value, ref gfx, ref currentY, document, 350);
                 drawString(Languages.getString("_" + item.Key), gfx, font, 10, currentY, XBrushes.Black, XStringFormats.TopLeft);
                 // Long values wrap at width 350, starting at x 160, so they end near x 510.
                 drawString(item.Value, gfx, font, 160, ref currentY, XBrushes.Black, XStringFormats.TopLeft, 350);
