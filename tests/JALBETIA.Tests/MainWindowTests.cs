@@ -1,5 +1,7 @@
+using JALBETIA.HardwareLayer;
 using JALBETIA.ManagerLayer;
 using JALBETIA.ManagerLayer.Models.EventGroups;
+using JALBETIA.ManagerLayer.Models.Modules;
 using JALBETIA.PresentationLayer;
 using JALBETIA.PresentationLayer.CustomUiElements;
 using JALBETIA.PresentationLayer.Gui;
@@ -207,8 +209,11 @@ namespace JALBETIA.Tests
         [Fact]
         public void Job6_BackupCreatedAndRestoredThenConfigurationSavedToFile()
         {
-            string unit = Unit1(), backup = Path.Combine(mDir, "backup.em6"), saved = Path.Combine(mDir, "saved.em6");
-            foreach (var a in new[] { "#mButtonCreate", backup, "#mButtonRestore", backup, "#CAN ALL" }) mAnswers.Enqueue(a);
+            string unit = Unit1(), backup = Path.Combine(mDir, "backup.em6"), saved = Path.Combine(mDir, "saved.em6"), shorter = Path.Combine(mDir, "shorter.em6");
+            // A backup of the unit less its last module (RM6) is refused before the unit's own is made and restored.
+            var mods = new[] { MT.MM, MT.PM, MT.CM, MT.DM, MT.DM, MT.WM }.Select((t, i) => StandardModuleModel.getNewModel(t, "", (byte)i, 0)).ToList();
+            FileManager.saveConfigurations(new Dictionary<byte, Configuration> { { 0, new Configuration(mods, new List<EventGroupModel>(), new byte[0]) } }, shorter);
+            foreach (var a in new[] { "#mButtonRestore", shorter, "#CAN ALL", "#mButtonCreate", backup, "#mButtonRestore", backup, "#CAN ALL" }) mAnswers.Enqueue(a);
             Run(unit, Loaded, v =>
             {
                 var status = Find<TextBox>(v, "mStatusHistory").Text;
@@ -220,7 +225,7 @@ namespace JALBETIA.Tests
                 Call(Field(Manager(v), "mConnectedDevice"), "disconnect");
                 return true;
             });
-            Assert.DoesNotContain(mSeen, s => s == "Error" || s == "Information");
+            Assert.Equal(new[] { "Information" }, mSeen.Where(s => s == "Error" || s == "Information"));
         }
 
         [Fact]

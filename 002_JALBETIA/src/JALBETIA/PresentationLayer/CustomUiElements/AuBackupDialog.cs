@@ -172,7 +172,7 @@ namespace JALBETIA.PresentationLayer.CustomUiElements
                     // difference blocks the write.
                     for (int i = 0; i < conf.modules.Count; i++)
                     {
-                        if (conf.modules[i].type != currentConfiguration.modules[i].type)
+                        if (i >= currentConfiguration.modules.Count || conf.modules[i].type != currentConfiguration.modules[i].type)
                         {
                             modulesMatch = false;
                         }
@@ -223,7 +223,7 @@ namespace JALBETIA.PresentationLayer.CustomUiElements
 
                         for (int i = 0; i < currentConfiguration.Value.modules.Count; i++)
                         {
-                            if (currentConfiguration.Value.modules[i].type != conf.modules[i].type)
+                            if (i >= conf.modules.Count || currentConfiguration.Value.modules[i].type != conf.modules[i].type)
                             {
                                 modulesMatch = false;
                             }
