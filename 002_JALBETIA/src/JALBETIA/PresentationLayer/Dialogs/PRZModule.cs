@@ -24,6 +24,7 @@ namespace JALBETIA.PresentationLayer.Dialogs
         /// </summary>
         private Dictionary<byte, Byte[]> mOperationParameters;
         private BulkConnection mUsbConnection;
+        private bool mReloadingAfterLoadError = false;
 
         public PRZModule()
         {
@@ -315,8 +316,23 @@ namespace JALBETIA.PresentationLayer.Dialogs
             }
             catch
             {
-                // restart reboots the panel and calls this method again.
-                restart();
+                if (!mReloadingAfterLoadError)
+                {
+                    mReloadingAfterLoadError = true;
+                    try
+                    {
+                        // restart reboots the panel and calls this method again, once per failed load.
+                        restart();
+                    }
+                    finally
+                    {
+                        mReloadingAfterLoadError = false;
+                    }
+                }
+                else
+                {
+                    MessageBox.Show(this, "Zentrale konnte nicht geladen werden", "Error", MessageBoxButtons.OK);
+                }
             }
 
             Cursor.Current = Cursors.Default;
