@@ -91,6 +91,7 @@ namespace JALBETIA.PresentationLayer.Gui
                     continue;
                 }
 
+                comp.MouseClick -= routeEvent;
                 comp.MouseClick += routeEvent;
             }
         }
