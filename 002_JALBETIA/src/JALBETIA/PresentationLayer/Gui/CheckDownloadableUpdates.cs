@@ -56,6 +56,7 @@ namespace JALBETIA.PresentationLayer.Gui
         private Label l_progThis;
         private ProgressBar back;
         private bool done = false;
+        private bool cancelled = false;
         private FileDownloader downloader;
         private List<String> CompThatNeddUpdate = new List<string>();
         private AuButton b_downabrbr;
@@ -330,6 +331,7 @@ namespace JALBETIA.PresentationLayer.Gui
         {
             this.gb_fortschritt.Enabled = true;
             this.b_downabrbr.Visible = true;
+            cancelled = false;
             progressBar1.Value = 0;
             progressBar1.Maximum = CompThatNeddUpdate.Count;
             int i = 0;
@@ -339,7 +341,17 @@ namespace JALBETIA.PresentationLayer.Gui
                 progressBar1.Value = i;
                 System.Windows.Forms.Application.DoEvents();
                 DownloadFile(Compurl, progressBar2);
+                if (cancelled)
+                {
+                    break;
+                }
                 i++;
+            }
+            if (cancelled)
+            {
+                this.gb_fortschritt.Enabled = false;
+                this.b_downabrbr.Visible = false;
+                return;
             }
             ProcessStartInfo startInfo = new ProcessStartInfo();
             startInfo.UseShellExecute = true;
@@ -381,6 +393,7 @@ namespace JALBETIA.PresentationLayer.Gui
 
         private void button2_Click(object sender, EventArgs e)
         {
+            cancelled = true;
             done = true;
             downloader.DownloadAsyncCancel();
         }
