@@ -238,14 +238,20 @@ namespace JALBETIA.PresentationLayer.Views
             if (e.Data.GetDataPresent(DataFormats.StringFormat))
             {
                 string item = (string)e.Data.GetData(DataFormats.StringFormat);
+                object entry = item;
+                StandardModuleModel.ModuleType moduleType;
+                if (Enum.TryParse(item, out moduleType))
+                {
+                    entry = moduleType;
+                }
                 int index = ((ListBox)sender).IndexFromPoint(((ListBox)sender).PointToClient(new Point(e.X, e.Y)));
                 if (index > -1)
                 {
-                    ((ListBox)sender).Items.Insert(index, item);
+                    ((ListBox)sender).Items.Insert(index, entry);
                 }
                 else
                 {
-                    ((ListBox)sender).Items.Add(item);
+                    ((ListBox)sender).Items.Add(entry);
                 }
             }
         }
@@ -290,6 +296,7 @@ namespace JALBETIA.PresentationLayer.Views
         void onDeleteAllModulesButtonClick(object sender, EventArgs e)
         {
             mModuleWrapper.Items.Clear();
+            acitvateLoadCfgButton(false);
         }
 
         void onLoadFileButtonClick(object sender, EventArgs e)
@@ -330,6 +337,7 @@ namespace JALBETIA.PresentationLayer.Views
             {
                 index = mModuleWrapper.SelectedIndex;
                 mModuleWrapper.Items.RemoveAt(index);
+                acitvateLoadCfgButton(false);
             }
         }
 
