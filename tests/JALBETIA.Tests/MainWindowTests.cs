@@ -170,6 +170,13 @@ namespace JALBETIA.Tests
                 var number = (AuNumericInput)input.Value;
                 number.value = number.value == 3 ? 4 : 3;
                 Assert.Equal(number.value, Convert.ToDecimal(Call(Reps(v)[1].moduleController.model, "get", input.Key)));
+                // After a ventilation mode, a failure mode of the mains surveillance takes a delay again.
+                var pm = Reps(v).First(r => r.moduleId == 0x41);
+                Select(pm);
+                var modes = All(pm.moduleController.view).OfType<AuIdRadioButton>().ToList();
+                modes.First(r => r.id == (int)Surveillance.ALLOW_VENT).Checked = true;
+                modes.First(r => r.id == (int)Surveillance.OPEN_WINDOWS).Checked = true;
+                Assert.True(pm.moduleController.view.CommonValuesUiElements[ConfigItems.MODULE.PM_POWER_FAIL_DELAY_TIME].Enabled);
                 foreach (var type in new[] { "Rwa", "Vent", "Weather", "Time" })
                 {
                     Call(v, "onButton" + type + "Click", null, EventArgs.Empty);

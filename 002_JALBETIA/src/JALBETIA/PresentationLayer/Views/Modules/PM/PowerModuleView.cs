@@ -116,6 +116,8 @@ namespace JALBETIA.PresentationLayer.Views.Modules.PM
                         case Surveillance.SHOW_FAILURE_AND_OPEN_WINDOWS:
                         case Surveillance.SHOW_FAILURE_AND_CLOSE_WINDOWS:
                         case Surveillance.POWER_SAVING_MODE:
+                        case Surveillance.OPEN_WINDOWS:
+                        case Surveillance.CLOSE_WINDOWS:
                             ni.Enabled = true;
                             break;
 
@@ -126,8 +128,7 @@ namespace JALBETIA.PresentationLayer.Views.Modules.PM
                             ni.Enabled = false;
                             break;
 
-                        // Any other id, such as OPEN_WINDOWS or CLOSE_WINDOWS, leaves the delay as
-                        // it is.
+                        // Any other id leaves the delay as it is.
                         default:
                             break;
                     }
