@@ -473,12 +473,9 @@ namespace JALBETIA.HardwareLayer.Bulk.Compile
                             List<ushort> smc = new List<ushort>();
                             foreach (ushort w in watchers)
                             {
-                                // Local watchers are compared by low byte, because cmsmReleais
-                                // holds local ids that way.
-                                ushort m = (w >> 8 == localCanId) ? (ushort)(w & 255) : w;
                                 //if it is smoke watcher
-                                if (cmsmReleais.Contains(m))
-                                    smc.Add(m);
+                                if (cmsmReleais.Contains(w))
+                                    smc.Add(w);
                             }
 
                             saveDMSurveillance(sensor.id, watchers, smc, ref eventlists, localCanId);
