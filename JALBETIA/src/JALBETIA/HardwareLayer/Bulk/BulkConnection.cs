@@ -220,18 +220,7 @@ namespace JALBETIA.HardwareLayer.Bulk
         public bool checkIfModuleIsDrateria(byte CanId, int IomId)
         {
             _pool.WaitOne();
-            if (getConnectionState() != BulkEnums.USBConnectionStates.Connection_OK)
-            {
-                try
-                {
-                    internalReconnect(DeviceNr);
-                }
-                catch
-                {
-                    _pool.Release();
-                    throw;
-                }
-            }
+            reconnectHoldingSlot();
 
             uint ret = _MBM_FC03(DeviceNr, CanId, (byte)IomId, 0x65);
             _pool.Release();
@@ -1251,18 +1240,7 @@ namespace JALBETIA.HardwareLayer.Bulk
         public ushort MBM_FC04(byte CanId, byte IomId, int address)
         {
             _pool.WaitOne();
-            if (getConnectionState() != BulkEnums.USBConnectionStates.Connection_OK)
-            {
-                try
-                {
-                    internalReconnect(DeviceNr);
-                }
-                catch
-                {
-                    _pool.Release();
-                    throw;
-                }
-            }
+            reconnectHoldingSlot();
             uint tmp = _MBM_FC04(DeviceNr, CanId, IomId, address);
             if (USBBULK_Status() == STATUS_ERROR)
             {
@@ -2664,6 +2642,26 @@ namespace JALBETIA.HardwareLayer.Bulk
             USBBULK_SetTimeoutEx(0, DefTimeout);
         }
 
+        /// <summary>
+        /// For callers that hold the slot outside a try: reconnects when the state is not OK, and a
+        /// failed reconnect releases the slot before its exception passes on.
+        /// </summary>
+        private void reconnectHoldingSlot()
+        {
+            if (getConnectionState() != BulkEnums.USBConnectionStates.Connection_OK)
+            {
+                try
+                {
+                    internalReconnect(DeviceNr);
+                }
+                catch
+                {
+                    _pool.Release();
+                    throw;
+                }
+            }
+        }
+
         private void logStatus(string message)
         {
             if (mHardwareEventReceiver != null)
@@ -2747,18 +2745,7 @@ namespace JALBETIA.HardwareLayer.Bulk
         {
             _pool.WaitOne();
             // Die Kommunikation (USB Datenaustausch) ist unterbrochen. Alle Tasks werden gestoppt.
-            if (getConnectionState() != BulkEnums.USBConnectionStates.Connection_OK)
-            {
-                try
-                {
-                    internalReconnect(DeviceNr);
-                }
-                catch
-                {
-                    _pool.Release();
-                    throw;
-                }
-            }
+            reconnectHoldingSlot();
             uint tmp = _CANInfo(DeviceNr);
             _pool.Release();
             return (ushort) tmp;
@@ -2897,18 +2884,7 @@ namespace JALBETIA.HardwareLayer.Bulk
         {
             _pool.WaitOne();
             // Die Kommunikation (USB Datenaustausch) ist unterbrochen. Alle Tasks werden gestoppt.
-            if (getConnectionState() != BulkEnums.USBConnectionStates.Connection_OK)
-            {
-                try
-                {
-                    internalReconnect(DeviceNr);
-                }
-                catch
-                {
-                    _pool.Release();
-                    throw;
-                }
-            }
+            reconnectHoldingSlot();
             BulkEnums.NFO tmp;
             var status = 0;
             try
