@@ -170,11 +170,15 @@ namespace JALBETIA.Tests
         [Fact]
         public void Job5_SavedConfigurationReadsBackAndGroupsResetToDefaults()
         {
-            NewUnit();
+            NewUnit("module 5 8 1 1.0.2 12.3.2015 1.0.0 20.5.2016 60001\n");
             var m = Connect();
             var defaults = Groups();
             var saved = Configs(m);
             foreach (var x in saved[0].modules.Where(x => x.type == MT.DM)) { x.specificValues[MOD.DM_TURN_DELAY] = 2m; x.specificValues[MOD.DM_OFF_DELAY] = 120m; }
+            // The drive module's voltage thresholds step by 0.02 V.
+            var idm = saved[0].modules.Single(x => x.type == MT.IDM);
+            idm.specificValues[MOD.IDM_LOWER] = 2.4m;
+            idm.specificValues[MOD.IDM_HIGHER] = 7.6m;
             saved[0].eventGroups[0].name = "Stairs";
             Assert.True(Dev(m).writeConfigurations(saved, false));
             Load(m);

@@ -247,6 +247,9 @@ namespace JALBETIA.Tests
                 return true;
             }, v => File.Exists(pdf) && mAnswers.Count == 0 && v.Enabled);
             Assert.Equal("%PDF", new string(File.ReadAllText(pdf).Take(4).ToArray()));
+            // The maintenance date is kept in seconds after 1 January 2009.
+            Assert.Equal(new DateTime(2009, 1, 2).ToLongDateString(), typeof(ManagerLayer.PrintManager.PrintManager)
+                .GetMethod("getValue", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { 86400L, ConfigItems.MODULE.MM_MAINTENANCE_DATE_TIME }));
         }
 
         [Fact]

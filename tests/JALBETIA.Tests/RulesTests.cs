@@ -18,6 +18,8 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
 using System.Text;
 using Xunit;
 using MT = JALBETIA.ManagerLayer.Models.Modules.StandardModuleModel.ModuleType;
@@ -258,6 +260,9 @@ namespace JALBETIA.Tests
                 Assert.True(Password.isPasswordValid(back, "pw"));
                 back.eventGroups[1].priority = 9;
                 Assert.False(back.equals(config));
+                // A file holding anything but a configuration is refused before its objects are made.
+                using (var file = File.Create(path)) new BinaryFormatter().Serialize(file, new Version(1, 0));
+                Assert.Throws<SerializationException>(() => FileManager.loadConfiguration(path));
             }
             finally { File.Delete(path); }
         }

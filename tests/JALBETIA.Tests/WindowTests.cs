@@ -137,18 +137,39 @@ namespace JALBETIA.Tests
             }
         }
 
+        /// <summary>The update server stand-in serving root on port 8000.</summary>
+        static Process Serve(string root)
+        {
+            var server = Process.Start(new ProcessStartInfo("python3", "-m http.server 8000 --bind 127.0.0.1")
+            { WorkingDirectory = root, UseShellExecute = false, RedirectStandardError = true });
+            for (int i = 0; i < 50 && !server.HasExited; i++) try { new TcpClient("127.0.0.1", 8000).Close(); break; } catch (SocketException) { Thread.Sleep(100); }
+            Assert.False(server.HasExited, "update server stand-in did not start (port 8000 busy?)");
+            return server;
+        }
+
         [Fact]
         public void Job13_UpdateCheckListsOfferedVersionsAndDownloadsNewerOnes()
         {
-            var server = Process.Start(new ProcessStartInfo("python3", "-m http.server 8000 --bind 127.0.0.1")
-            { WorkingDirectory = Path.Combine(Stubs, "update-server/www"), UseShellExecute = false, RedirectStandardError = true });
             object oldServer = Settings["UpdateServer"];
-            string dir = SerialCode.GetMyAppDataFolder() + "/RWAKonfig/";
+            string dir = SerialCode.GetMyAppDataFolder() + "/RWAKonfig/", www = Path.Combine(Path.GetTempPath(), "www-" + Guid.NewGuid().ToString("N"));
+            Process server = null;
             try
             {
-                for (int i = 0; i < 50 && !server.HasExited; i++) try { new TcpClient("127.0.0.1", 8000).Close(); break; } catch (SocketException) { Thread.Sleep(100); }
-                Assert.False(server.HasExited, "update server stand-in did not start (port 8000 busy?)");
                 Settings["UpdateServer"] = "http://127.0.0.1:8000/EMB8000_6/";
+                // A newer updater is listed but cannot be downloaded: the update stops and keeps the updater already there.
+                Directory.CreateDirectory(www + "/EMB8000_6");
+                File.WriteAllText(www + "/EMB8000_6/Version", "<Program><Komponente><ID>Updater</ID><Version>2.0.0.0</Version><Url>http://127.0.0.1:8000/EMB8000_6/files/Updater.dat</Url></Komponente></Program>");
+                string updater = Path.Combine(Stubs, "update-server/www/EMB8000_6/files/Updater.dat");
+                Directory.CreateDirectory(dir);
+                File.Copy(updater, dir + "Updater.exe", true);
+                server = Serve(www);
+                RunMain(main => Call(main, "onUpdateButtonClicked", null, EventArgs.Empty),
+                    () => { F<Button>(Open(nameof(CheckDownloadableUpdates)), "b_update").PerformClick(); return true; });
+                Assert.Equal(File.ReadAllBytes(updater), File.ReadAllBytes(dir + "Updater.exe"));
+                File.Delete(dir + "Updater.exe");
+                server.Kill();
+                server.WaitForExit();
+                server = Serve(Path.Combine(Stubs, "update-server/www"));
                 RunMain(main => Call(main, "onUpdateButtonClicked", null, EventArgs.Empty), () =>
                 {
                     var dialog = Open(nameof(CheckDownloadableUpdates));
@@ -170,8 +191,9 @@ namespace JALBETIA.Tests
             }
             finally
             {
-                if (!server.HasExited) server.Kill();
-                server.WaitForExit();
+                if (server != null && !server.HasExited) server.Kill();
+                server?.WaitForExit();
+                if (Directory.Exists(www)) Directory.Delete(www, true);
                 Settings["UpdateServer"] = oldServer;
                 foreach (var f in new[] { "MainApp.dat", "Updater.dat", "Updater.exe", "Updater.started", "Firmware.dat" }) File.Delete(dir + f);
             }

@@ -645,9 +645,10 @@ namespace JALBETIA.ManagerLayer
                 {
                     restartDevice();
                     Thread.Sleep(5000);
+                    return true;
                 }
 
-                return true;
+                return false;
             }
             catch (Exception)
             {

@@ -234,12 +234,12 @@ namespace JALBETIA.ManagerLayer
         }
 
         /// <summary>
-        /// Every element is cast to EventGroupContainer, so this throws when the super container is
-        /// produced. canId 0 is the default lookup.
+        /// Only per-unit containers are searched, so the super container, which has no single
+        /// canId, gives an empty list. canId 0 is the default lookup.
         /// </summary>
         internal List<string> getAllEventGroupsName(EventGroupController.Type type, byte canId = 0)
         {
-            foreach (EventGroupContainer eventGroupContainer in createEventGroupContainers(type))
+            foreach (EventGroupContainer eventGroupContainer in createEventGroupContainers(type).OfType<EventGroupContainer>())
             {
                 if (eventGroupContainer.canId == canId)
                 {

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
 using JALBETIA.HardwareLayer;
@@ -144,9 +146,48 @@ namespace JALBETIA.ManagerLayer
         {
             using (Stream stream = File.Open(filePath, FileMode.Open))
             {
-                var binaryFormatter = new BinaryFormatter();
+                var binaryFormatter = new BinaryFormatter {Binder = new ConfigurationBinder()};
 
                 return (T) binaryFormatter.Deserialize(stream);
+            }
+        }
+
+        /// <summary>
+        /// Lets a configuration file name only the program's own types and the primitives, strings,
+        /// arrays, lists, dictionaries and equality comparers they are made of; any other type stops
+        /// the read with a SerializationException before it is created.
+        /// </summary>
+        private class ConfigurationBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                var type = Type.GetType(typeName + ", " + assemblyName, true);
+                if (!isConfigurationType(type))
+                {
+                    throw new SerializationException(typeName);
+                }
+                return type;
+            }
+
+            private static bool isConfigurationType(Type type)
+            {
+                if (type.IsArray)
+                {
+                    return isConfigurationType(type.GetElementType());
+                }
+                if (type.IsGenericType && !type.GetGenericArguments().All(isConfigurationType))
+                {
+                    return false;
+                }
+                if (type.Assembly == typeof(FileManager).Assembly)
+                {
+                    return true;
+                }
+                return type.Assembly == typeof(object).Assembly &&
+                       (type.IsPrimitive || type.IsEnum || type == typeof(object) || type == typeof(string) || type == typeof(decimal) ||
+                        type.Namespace == "System.Collections.Generic" && (type.Name.StartsWith("List`") ||
+                        type.Name.StartsWith("Dictionary`") || type.Name.StartsWith("KeyValuePair`") ||
+                        type.Name.Contains("EqualityComparer")));
             }
         }
 

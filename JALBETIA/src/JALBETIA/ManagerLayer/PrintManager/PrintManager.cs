@@ -335,13 +335,12 @@ namespace JALBETIA.ManagerLayer.PrintManager
                     }
                     break;
                 case ConfigItems.MODULE.MM_MAINTENANCE_DATE_TIME:
-                    // The stored int is added as DateTime ticks (100 ns units) after midnight on
-                    // 2009-01-01. An int holds at most about 214.7 seconds of ticks, so every
-                    // value shows as that same date. A value that is not an int prints "/".
-                    if (value is int)
+                    // The stored value counts seconds after midnight on 2009-01-01, as the module
+                    // view writes it. A value that is not a whole number prints "/".
+                    if (value is int || value is long)
                     {
                         DateTime jan01 = new DateTime(2009, 1, 1, 0, 0, 0);
-                        DateTime dateTime = new DateTime(jan01.Ticks + (int)value);
+                        DateTime dateTime = jan01.AddSeconds(Convert.ToInt64(value));
                         return dateTime.ToLongDateString();
                     }
                     return ("/");

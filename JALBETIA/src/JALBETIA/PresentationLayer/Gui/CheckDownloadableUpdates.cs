@@ -400,6 +400,7 @@ namespace JALBETIA.PresentationLayer.Gui
 
         private void downloader_DownloadCompleted(object sender, FileDownloadCompletedEventArgs e)
         {
+            cancelled |= e.Canceled || e.Error != null;
             done = true;
         }
 

@@ -28,12 +28,12 @@ namespace JALBETIA.HardwareLayer.Bulk.Compile {
                 }
             }
 
-            // Scales a value from 0 to 10 by 100 and halves it, e.g. 3 gives 150; any value above
-            // 5 exceeds a byte and is truncated by the cast.
-            idmConfigWords.words[7] = (byte)((Convert.ToUInt16(module.specificValues[MODULE.IDM_LOWER])*100)/2);
-            // Stores the distance of the upper limit from 10, scaled the same way, e.g. 8 gives
-            // (10-8)*100/2 = 100.
-            idmConfigWords.words[6] = (byte)(((10-Convert.ToUInt16(module.specificValues[MODULE.IDM_HIGHER]))*100)/2);
+            // Scales a value from 0 to 5 V by 100 and halves it, e.g. 2.4 gives 120, so each step
+            // of the byte is 0.02 V.
+            idmConfigWords.words[7] = (byte)((Convert.ToDecimal(module.specificValues[MODULE.IDM_LOWER])*100)/2);
+            // Stores the distance of the upper limit from 10, scaled the same way, e.g. 7.6 gives
+            // (10-7.6)*100/2 = 120.
+            idmConfigWords.words[6] = (byte)(((10-Convert.ToDecimal(module.specificValues[MODULE.IDM_HIGHER]))*100)/2);
             idmConfigWords.words[8] = (byte)Convert.ToUInt16(module.specificValues[MODULE.IDM_ALLOWED_WIND_DIRECTION]);
                 
             if((bool)module.specificValues[MODULE.IDM_VENT_MODE_CLOSE_SUSTAIN_W_STOP]) {

@@ -34,11 +34,10 @@ namespace JALBETIA.HardwareLayer.Bulk.Decompile {
                     module.specificValues[par.Key] = par.Value;
                 }
             }
-            // This is integer arithmetic before the decimal cast, so the result is a whole number:
-            // words[6] = 120 gives 240 / 100 = 2, then 10 - 2 = 8.
-            module.specificValues[MODULE.IDM_HIGHER] = (decimal)(10 - Convert.ToInt32(words.words[6]) * 2 / 100);
-            // This also truncates: words[7] = 149 gives 298 / 100 = 2.
-            module.specificValues[MODULE.IDM_LOWER] = (decimal)(Convert.ToInt32(words.words[7]) * 2 / 100);
+            // Each step of a byte is 0.02 V: words[6] = 120 gives 240 / 100 = 2.4, then 10 - 2.4 = 7.6.
+            module.specificValues[MODULE.IDM_HIGHER] = 10 - Convert.ToDecimal(words.words[6]) * 2 / 100;
+            // words[7] = 149 gives 298 / 100 = 2.98.
+            module.specificValues[MODULE.IDM_LOWER] = Convert.ToDecimal(words.words[7]) * 2 / 100;
             module.specificValues[MODULE.IDM_ALLOWED_WIND_DIRECTION] = (int)words.words[8];
             if (words.getValue(Adresses.Options.SWITCH_CLOSE_OPTION) == Adresses.optionAdresses[Adresses.Options.SWITCH_CLOSE_OPTION]) {
                 module.specificValues[MODULE.IDM_VENT_MODE_CLOSE_SUSTAIN_W_STOP] = true;
